@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Generic Crash trigger for the player
+/// </summary>
+public class CrashTrigger : TriggerBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Grind trigger for slice behaviour
+/// </summary>
+public class Grind : TriggerBehaviour {     
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Item trigger for slice behaviour
+/// </summary>
+public class ItemTrigger : TriggerBehaviour {    
+}
