@@ -2,6 +2,19 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+public interface IFSMState<T> {
+	void Init (T entity);
+	void Enter (T entity);
+	void Update (T entity);
+	void FixedUpdate (T entity);
+	void Exit (T entity);
+}
+
+public interface IMFSMState<T> : IFSMState<T> {
+	string StateID { get; }
+	bool PermitsTransitionTo (ref T entity, IMFSMState<T> target);
+}
+
 public class FSMStateChangeEventArgs<StateType> : EventArgs {
 	public StateType current, next;
 	public FSMStateChangeEventArgs (StateType c, StateType n) { current = c; next = n; }
@@ -66,6 +79,8 @@ public abstract class AMFSM<EntityType, StateType> : AFSM<EntityType, StateType>
 		// Uses the entity set in Init, so states should be added after Init.
 		s.Init(entity);
 	}
+	
+	public void AddStates ( IEnumerable<StateType> ss ) { foreach(StateType s in ss) AddState(s); }
 	
 	public void ChangeTo (string nextState)
 	{

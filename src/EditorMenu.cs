@@ -1,8 +1,6 @@
 using UnityEngine;
 using Obdalio;
 using Obdalio.GUI;
-using Obdalio.Events;
-using Models.Chapter;
 
 [ExecuteInEditMode]
 public class EditorMenu : AExclusiveMenuPresenter {

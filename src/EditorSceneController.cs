@@ -1,12 +1,11 @@
 using UnityEngine;
 using Obdalio.Modules.Scene;
-using Level.Models;
 
 public class EditorSceneController : Obdalio.Modules.Scene.MenuController {
 	public static string command = string.Empty;
 	public static string level_name = string.Empty;
 	
-	public static Level.Models.Level.eCity city;
+	public static Models.Level.eCity city;
 	
 	override public string Path {
 		// "new" gives name and city in args[2] and args[3]; "load" gives only the name in args[2].
@@ -27,7 +26,7 @@ public class EditorSceneController : Obdalio.Modules.Scene.MenuController {
 		command = (string) args[1];
 		level_name = (string) args[2];
 		if(command == "new")
-			city = (Level.Models.Level.eCity) System.Enum.Parse(typeof(Level.Models.Level.eCity), (string) args[3]);
+			city = (Models.Level.eCity) System.Enum.Parse(typeof(Models.Level.eCity), (string) args[3]);
 		
 		return true;
 	}

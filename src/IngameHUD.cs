@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Obdalio;
 using Obdalio.GUI;
-using Obdalio.Events;
 
 [ExecuteInEditMode]
 public class IngameHUD : AExclusiveMenuPresenter {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Obdalio;
 using Obdalio.GUI;
-using Obdalio.Events;
 
 
 [ExecuteInEditMode]

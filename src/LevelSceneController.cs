@@ -2,7 +2,7 @@ using UnityEngine;
 using Obdalio.Modules.Scene;
 
 public class LevelSceneController : Obdalio.Modules.Scene.MenuController {
-    private Level.Models.Chapter.Level currentStoryLevel;
+    private Models.Chapter.Level currentStoryLevel;
 
     override public string Path {
         // args[1] is the mode; story and custom give their level in args[2].
@@ -25,7 +25,7 @@ public class LevelSceneController : Obdalio.Modules.Scene.MenuController {
             case "story":
                 // Missing level data falls through to the error report.
                 if (args.Length < 3) goto default;
-                currentStoryLevel = (Level.Models.Chapter.Level)args[2];
+                currentStoryLevel = (Models.Chapter.Level)args[2];
                 lb.level_name = currentStoryLevel.path;
                 break;
 

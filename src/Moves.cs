@@ -480,7 +480,7 @@ public class WinMove : AMove
     {
         done = false;
         animationStarted = false;
-        cam = FindObjectOfType(typeof(FollowerCam)) as FollowerCam;
+        cam = UnityEngine.Object.FindObjectOfType(typeof(FollowerCam)) as FollowerCam;
         camtarget = skater.GetComponent<CamTarget>();
         // Detaches the camera from the skater; Exit gives it back.
         cam.target = null;
@@ -509,13 +509,13 @@ public class WinMove : AMove
             startStateTime = Time.time;
             if (showCat)
             {
-                cat = Instantiate(Resources.Load("3D/Cats/MilesPrefab")) as GameObject;
+                cat = UnityEngine.Object.Instantiate(Resources.Load("3D/Cats/MilesPrefab")) as GameObject;
                 cat.transform.position = skater.transform.position;
             }
         }
         else if (skater.skaterModel.animation[FullName].normalizedTime >= 1 && !done)
         {
-            LevelResultMenu res = FindObjectOfType(typeof(LevelResultMenu)) as LevelResultMenu;
+            LevelResultMenu res = UnityEngine.Object.FindObjectOfType(typeof(LevelResultMenu)) as LevelResultMenu;
             if (res != null)
             {
                 res.enabled = true;

@@ -88,7 +88,7 @@ public class PlayerAttachedScore : SimpleScore {
       scoreValue += 5;
       pointsScaleTimer = 0.0f;
     }
-    SetScore(scoreValue);
+    SetScore(scoreValue, true);
   }
 
   /// <summary>

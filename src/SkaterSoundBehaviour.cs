@@ -47,7 +47,7 @@ public class SkaterSoundBehaviour : MonoBehaviour
 
 		AMove move = (e as FSMStateChangeEventArgs<IFSMState<ASkater>>).next as AMove;
 
-		if (move is Skater.GrindMove)
+		if (move is GrindMove)
 		{
 			audio.PlayOneShot(grind_in_clip, Singleton<GlobalSettings>.Instance.sfx_volume);
 		}
@@ -56,7 +56,7 @@ public class SkaterSoundBehaviour : MonoBehaviour
 		{
 			// A jump counts as leaving a grind when the grind loop is louder than the roll loop,
 			// so the grind-jump clip is played in place of the move's own clip.
-			if (move is Skater.JumpMove && grind_audio_source.volume > roll_audio_source.volume)
+			if (move is JumpMove && grind_audio_source.volume > roll_audio_source.volume)
 			{
 				audio.PlayOneShot(grind_jump_clip, Singleton<GlobalSettings>.Instance.sfx_volume);
 			}

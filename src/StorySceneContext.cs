@@ -1,7 +1,5 @@
 using UnityEngine;
 using Obdalio.Modules.Scene;
-using Language.Models;
-using Level.Models.Sky;
 
 /// <summary>
 /// Initializes the StoryScene

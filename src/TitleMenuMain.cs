@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Obdalio;
 using Obdalio.GUI;
-using Obdalio.Sound;
 
 
 /// <summary>

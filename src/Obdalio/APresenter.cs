@@ -27,13 +27,13 @@ namespace Obdalio {
     }
 
     /// <summary>
-    /// Collects non-null, non-public instance fields whose type derives from AView, skipping fields
+    /// Collects non-null, public instance fields whose type derives from AView, skipping fields
     /// marked Exclude. Runs once, lazily, from the first OnGUI.
     /// </summary>
     protected virtual void Init() {
       views = (
         from fieldinfo in GetType().GetFields(
-            BindingFlags.NonPublic
+            BindingFlags.Public
           | BindingFlags.Instance)
           where
             fieldinfo.FieldType.IsSubclassOf(typeof(AView))

@@ -30,7 +30,7 @@ namespace Skater
         /// </summary>
         public void Init(ASkater skater)
         {
-            base.Init(skater);
+            base.Init(skater, null);
             AddStates(idleMoves.Ordered);
             AddStates(rollingMoves.Ordered);
             AddStates(rollingMoves.Ordered);

@@ -50,12 +50,12 @@ namespace Obdalio.GUI {
     public override void Init() {
       base.Init();
       Text = text;
-      // Element fields declared non-public on this type are appended after the elements added
+      // Element fields declared public on this type are appended after the elements added
       // through Add.
       List<Element> elements_temp =
       (
         from fieldinfo in GetType().GetFields(
-          BindingFlags.NonPublic
+          BindingFlags.Public
           | BindingFlags.Instance
         )
         where

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System;
 
 namespace Obdalio.Modules.Scene {
+	[System.Xml.Serialization.XmlType("SceneModule")]
 	public class Module : AModule
 	{
 		private State currentState;

@@ -1,0 +1,36 @@
+// The plainest working view, which the scenes would hold: each presenter's controls get distinct places on
+// the screen, and a button or toggle shows its field name.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Obdalio;
+using Obdalio.GUI;
+using UnityEngine;
+
+static class Views {
+	// Presenter i of n gets the i-th column; its views stack down the column, a container's down its own box.
+	public static void Layout(IList<APresenter> presenters) {
+		for (int i = 0; i < presenters.Count; i++)
+			Stack(presenters[i], new Rect((float)i / presenters.Count, 0, 1f / presenters.Count, 1));
+	}
+
+	static List<FieldInfo> ViewFields(object owner) {
+		return owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
+			.Where(f => f.FieldType.IsSubclassOf(typeof(AView)) && f.GetValue(owner) != null && !f.IsDefined(typeof(AView.Exclude), true))
+			.ToList();
+	}
+
+	static void Stack(object owner, Rect area) {
+		List<FieldInfo> fields = ViewFields(owner);
+		for (int i = 0; i < fields.Count; i++) {
+			var element = fields[i].GetValue(owner) as Element;
+			if (element == null) continue;
+			element.dimension = new Rect(area.x, area.y + area.height * i / fields.Count, area.width, area.height / fields.Count);
+			if (element is Button && ((Button)element).Text == "") ((Button)element).Text = fields[i].Name;
+			if (element is Obdalio.GUI.Toggle && ((Obdalio.GUI.Toggle)element).Text == "") ((Obdalio.GUI.Toggle)element).Text = fields[i].Name;
+			if (element is ProgressBar && ((ProgressBar)element).ProgressText == "") ((ProgressBar)element).ProgressText = "{0:0.##}";
+			if (element is Container && !(element is ProgressBar)) Stack(element, new Rect(0, 0, 1, 1));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class iPhoneUtils : MonoBehaviour {
+	public void nop() {
+	}
+}
