@@ -135,6 +135,22 @@ static class Assets {
 			Part(garage, "Board", null, Box(-0.4f, 0.4f, -0.05f, 0.05f, -0.12f, 0.12f)).renderer.sharedMaterials = new[] { new Material(), new Material() };
 			Host.RegisterAsset("Prefabs/GarageSkateboardPrefab", garage);
 			Host.RegisterAsset("Prefabs/editorObstacleHighlight", Part(new GameObject(), null, null, box).AddComponent<Animation>().gameObject);
+			// The trick scores: a text mesh counting up above the player.
+			var simple = new GameObject();
+			simple.AddComponent<TextMesh>();
+			simple.AddComponent<SimpleScore>();
+			Host.RegisterAsset("Prefabs/SimpleScore", simple);
+			var attached = new GameObject();
+			attached.AddComponent<TextMesh>();
+			attached.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material() };
+			attached.AddComponent<Animation>().AddClip(new AnimationClip("AttachedScoreIn", 0.5f), "AttachedScoreIn");
+			attached.AddComponent<PlayerAttachedScore>();
+			Host.RegisterAsset("Prefabs/PlayerAttachedScore", attached);
+			var grind = new GameObject();
+			grind.AddComponent<TextMesh>();
+			grind.AddComponent<Animation>().AddClip(new AnimationClip("ScoreText_Dissappear", 1f) { wrapMode = WrapMode.ClampForever }, "ScoreText_Dissappear");
+			grind.AddComponent<TextMeshScript>();
+			Host.RegisterAsset("Prefabs/GrindScore", grind);
 			Host.RegisterAsset("3D/Cats/MilesPrefab", Part(new GameObject(), null, null, Box(-0.3f, 0.3f, 0, 0.5f)));
 		});
 	}

@@ -93,15 +93,16 @@ static class Scenes {
 		GameObject player = new GameObject("Player");
 		GameObject model = Child(player, "Model", Vector3.zero);
 		Clips(model, "LeanForward", "LeanBackward");
-		GameObject jetPack = Child(player, "JetPack", new Vector3(-0.4f, 0.2f, 0));
+		GameObject jetPack = Child(player, "JetPack", new Vector3(-0.4f, 1f, 0));
 		jetPack.active = false;
 		player.AddComponent<Rigidbody>().freezeRotation = true;
 		BoxCollider body = player.AddComponent<BoxCollider>();
+		body.center = new Vector3(0, 0.75f, 0);
 		body.size = new Vector3(0.8f, 1.5f, 0.5f);
 		RigidSkater skater = player.AddComponent<RigidSkater>();
 		skater.skaterModel = model;
-		skater.frontWheels = Child(player, "FrontWheels", new Vector3(0.3f, -0.7f, 0));
-		skater.backWheels = Child(player, "BackWheels", new Vector3(-0.3f, -0.7f, 0));
+		skater.frontWheels = Child(player, "FrontWheels", new Vector3(0.3f, 0.05f, 0));
+		skater.backWheels = Child(player, "BackWheels", new Vector3(-0.3f, 0.05f, 0));
 		skater.frontWheels.AddComponent<SkaterWheel>();
 		skater.backWheels.AddComponent<SkaterWheel>();
 		skater.leanForwardClip = model.animation.GetClip("LeanForward");
@@ -128,7 +129,7 @@ static class Scenes {
 
 	static T Move<T>(T move) where T : AMove {
 		move.name = typeof(T).Name;
-		move.animationClip = new AnimationClip(typeof(T).Name, 1f);
+		move.animationClip = new AnimationClip(typeof(T).Name, 0.5f);
 		return move;
 	}
 

@@ -9,7 +9,8 @@ using Obdalio.GUI;
 using UnityEngine;
 
 static class Views {
-	// Presenter i of n gets the i-th column; its views stack down the column, a container's down its own box.
+	// Presenter i of n gets the i-th column; its views stack down the column, a container's down its own box
+	// (a list's prototype too); a grid has one column.
 	public static void Layout(IList<APresenter> presenters) {
 		for (int i = 0; i < presenters.Count; i++)
 			Stack(presenters[i], new Rect((float)i / presenters.Count, 0, 1f / presenters.Count, 1));
@@ -17,7 +18,7 @@ static class Views {
 
 	static List<FieldInfo> ViewFields(object owner) {
 		return owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
-			.Where(f => f.FieldType.IsSubclassOf(typeof(AView)) && f.GetValue(owner) != null && !f.IsDefined(typeof(AView.Exclude), true))
+			.Where(f => f.FieldType.IsSubclassOf(typeof(AView)) && f.GetValue(owner) != null)
 			.ToList();
 	}
 
@@ -29,6 +30,7 @@ static class Views {
 			element.dimension = new Rect(area.x, area.y + area.height * i / fields.Count, area.width, area.height / fields.Count);
 			if (element is Button && ((Button)element).Text == "") ((Button)element).Text = fields[i].Name;
 			if (element is Obdalio.GUI.Toggle && ((Obdalio.GUI.Toggle)element).Text == "") ((Obdalio.GUI.Toggle)element).Text = fields[i].Name;
+			if (element is Grid && ((Grid)element).cols == 0) ((Grid)element).cols = 1;
 			if (element is ProgressBar && ((ProgressBar)element).ProgressText == "") ((ProgressBar)element).ProgressText = "{0:0.##}";
 			if (element is Container && !(element is ProgressBar)) Stack(element, new Rect(0, 0, 1, 1));
 		}

@@ -471,6 +471,12 @@ public class LevelBehaviour : SnippetBehaviour {
       snipped_pool_group.transform.parent = transform;
       // The pool sits far below and behind the play area, out of view.
       snipped_pool_group.transform.position = new Vector3(0, -1000, 1000);
+    }
+
+    /// <summary>
+    /// Loads in Start, after the scene's route has named the level in OnLevelWasLoaded.
+    /// </summary>
+    private void Start() {
       // An empty level_name starts survival mode instead of loading a level.
       if (level_name != string.Empty) {
         Load(level_name);
