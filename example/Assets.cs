@@ -110,8 +110,8 @@ static class Assets {
 			Item("Target", typeof(TeleporterTargetItemBehaviour), typeof(ItemTrigger)).gameObject.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
 			// The board's number is the one in its parent's name.
 			Part(Item("skateboard_1", typeof(SkateboardItemBehaviour), typeof(ItemTrigger)).gameObject, "board", typeof(SkateboardItem), Box(-0.4f, 0.4f, -0.1f, 0.1f));
-			// No trigger: touching it would switch it off.
-			Item("SpawnPoint", typeof(ItemBehaviour), null);
+			// Its trigger is a child named SpawnPoint, where the player hears it; one on the root would switch it off.
+			Part(Item("SpawnPoint", typeof(ItemBehaviour), null).gameObject, "SpawnPoint", typeof(ItemTrigger), Box(-0.4f, 0.4f, -0.4f, 0.4f));
 			// LetterBehaviour takes its letter from the root's name; these are the letters of the HUD's words.
 			foreach (char letter in "ABCDEFGHIKLMNOPQRSTUVWYZ")
 				Item("Letter_" + letter, typeof(LetterItemBehaviour), typeof(LetterBehaviour));

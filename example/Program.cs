@@ -96,7 +96,7 @@ public class GameHost {
 	}
 
 	public string ScreenText() {
-		return string.Join("\n", Screen.Select(d => d.ToString())) + "\n";
+		return "[" + Application.loadedLevelName + "]\n" + string.Join("\n", Screen.Select(d => d.ToString())) + "\n";
 	}
 
 	public string SceneText() {

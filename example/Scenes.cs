@@ -28,6 +28,8 @@ static class Scenes {
 			Make<StorySceneContext>("Context");
 			Make<WorldMap>("WorldMap");
 			Hidden<LevelSelection>(); Hidden<SurvivalScores>(); Hidden<PostcardScreen>();
+			// The survival table has a row for each place.
+			((SurvivalScores)UnityEngine.Object.FindObjectOfType(typeof(SurvivalScores))).menu.highscore.rows = SurvivalHighscore.PLACES;
 			Make<NotifyUserBehaviour>("NotifyUserBehaviour");
 			Camera().AddComponent<CameraBehaviour>();
 			break;
@@ -53,7 +55,11 @@ static class Scenes {
 			GameObject editor = Make<LevelEditor>("LevelEditor");
 			editor.AddComponent<EditorMenu>().menu_bg = new GameObject("menu_bg");
 			editor.AddComponent<EditorStopMenu>().enabled = false;
-			Make<Camera>("GUI3DCamera").GetComponent<Camera>().orthographic = true;
+			// Half a unit each way: the palettes, laid out at y -0.3 to -0.6, fall in the bottom quarter of the screen,
+			// where the editor picks them.
+			Camera gui3d = Make<Camera>("GUI3DCamera").GetComponent<Camera>();
+			gui3d.orthographic = true;
+			gui3d.orthographicSize = 0.5f;
 			Make<NotifyUserBehaviour>("NotifyUserBehaviour");
 			break;
 		case "Garage":
@@ -65,6 +71,18 @@ static class Scenes {
 			break;
 		}
 		Views.Layout(Host.Objects.SelectMany(o => o.GetComponents<APresenter>()).ToList());
+		// The title's help pages as HelpMenu turns them (the first at x 0, the others off the screen), and a
+		// credits roll twice as tall as its view.
+		if (scene == "Title") {
+			HelpMenu help = (HelpMenu)UnityEngine.Object.FindObjectOfType(typeof(HelpMenu));
+			help.HowToPlay1.dimension.x = 0;
+			help.HowToPlay2.dimension.x = help.HowToPlay3.dimension.x = 1000;
+			((CreditsMenu)UnityEngine.Object.FindObjectOfType(typeof(CreditsMenu))).menu.content.innerDimension.height = 2;
+		}
+		// The editor's tabs in a row along the top band that its level strip and palette leave free (y < 0.12 in
+		// BaseEditorBehaviour), so that a click on a tab is not also one on the level.
+		EditorMenu editorMenu = (EditorMenu)UnityEngine.Object.FindObjectOfType(typeof(EditorMenu));
+		if (editorMenu != null) Views.Row(editorMenu.menu, new Rect(0, 0, 1, 0.12f));
 	}
 
 	static GameObject Make<T>(string name) where T : Component {

@@ -16,6 +16,14 @@ static class Views {
 			Stack(presenters[i], new Rect((float)i / presenters.Count, 0, 1f / presenters.Count, 1));
 	}
 
+	// A container in the area, its views side by side.
+	public static void Row(Container container, Rect area) {
+		container.dimension = area;
+		List<FieldInfo> fields = ViewFields(container);
+		for (int i = 0; i < fields.Count; i++)
+			((Element)fields[i].GetValue(container)).dimension = new Rect((float)i / fields.Count, 0, 1f / fields.Count, 1);
+	}
+
 	static List<FieldInfo> ViewFields(object owner) {
 		return owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
 			.Where(f => f.FieldType.IsSubclassOf(typeof(AView)) && f.GetValue(owner) != null)

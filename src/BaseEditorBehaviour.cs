@@ -138,7 +138,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 		}
 		width = x_pos;
 		// Centres the strip horizontally; LateUpdate then clamps its x between -width+0.5 and
-		// -0.5.
+		// -0.5 (a strip narrower than 1 stays at -0.5).
 		prefab_visualisations.transform.position = new Vector3(-0.5f * width, prefab_visualisations.transform.position.y, prefab_visualisations.transform.position.z);
 
 		UnityHelpers.SetLayerRecursive(prefab_visualisations, LayerMask.NameToLayer("GUI3D"));
@@ -402,7 +402,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 			level_scroll = (nm.x - level_scroll_r_rect.xMin) / (1 - level_scroll_r_rect.xMin);
 		}
 
-		float new_x = Mathf.Clamp(prefab_visualisations.transform.position.x - (Mathf.Pow(prefab_scroll * 2, 3) * Time.deltaTime), -width + 0.5f, -0.5f);
+		float new_x = Mathf.Clamp(prefab_visualisations.transform.position.x - (Mathf.Pow(prefab_scroll * 2, 3) * Time.deltaTime), Mathf.Min(-width + 0.5f, -0.5f), -0.5f);
 		prefab_visualisations.transform.position = new Vector3(new_x, prefab_visualisations.transform.position.y, prefab_visualisations.transform.position.z);
 
 		// Level scrolling is clamped to 4.75..level.width.

@@ -103,13 +103,14 @@ public class EditorMenu : AExclusiveMenuPresenter {
 
     /// <summary>
     /// The lookups are lazy because these objects may not exist yet when the menu starts. The HUD
-    /// is hidden once, when it is first found.
+    /// is hidden once, when it is first found: switched off, since before its first OnGUI it does not
+    /// count itself as shown and Hide would do nothing.
     /// </summary>
     void Update() {
         if (hud == null) {
             hud = UnityHelpers.FindObjectOfType<IngameHUD>();
             if (hud != null)
-                hud.Hide();
+                hud.enabled = false;
         }
         if (score == null) {
             score = UnityHelpers.FindObjectOfType<ScoreCounter>();

@@ -129,6 +129,7 @@ public class ItemBehaviour : MonoBehaviour {
 				var alreadyActive = collector.IsEffectAnActiveChild(effect);
 				if (alreadyActive) {
 					effect.OnRefreshEffect();
+					effect.enabled = false;
 				} else {
 					effect.OnStart();
 					effect.enabled = true;

@@ -41,6 +41,10 @@ public class Player : MonoBehaviour
 			item.Respawn(false);
 		}
 		respawn_counter++;
+		// The level respawns the skater once more when the survival countdown runs out: that ends
+		// the run with the win, which shows the result.
+		if (UnityHelpers.FindObjectOfType<LevelBehaviour>().IsInSurvivalMode() && UnityHelpers.FindObjectOfType<TimerBehaviour>().Expired())
+			skater.Moves.ChangeTo("win");
 	}
 
 	public void Restart()
@@ -52,6 +56,8 @@ public class Player : MonoBehaviour
 		FindLeftmostRespawnPoint();
 		respawn_counter = 0;
 		Respawn();
+		// The result menu, which restarts from its end, hid the HUD.
+		UnityHelpers.FindObjectOfType<IngameHUD>().Show();
 		UnityHelpers.FindObjectOfType<TimerBehaviour>().Reset();
 		UnityHelpers.FindObjectOfType<ScoreCounter>().Start();
 	}

@@ -152,28 +152,30 @@ namespace UnityEngine {
 			var go = o as GameObject;
 			if (go != null) {
 				foreach (Transform child in go.transform.Children()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+				// Every component hears OnDestroy while its siblings are still there.
+				foreach (Component c in go.components.ToArray()) Farewell(c);
+				foreach (Component c in go.components) c.destroyed = true;
 				go.destroyed = true;
 				go.transform.SetParentLocal(null);
 				objects.Remove(go);
 			} else if (o is Transform) {
 				DestroyNow(((Transform)o).gameObject);
 			} else if (o is Component) {
-				DestroyComponent((Component)o);
+				Farewell((Component)o);
+				o.destroyed = true;
 				((Component)o).gameObject.components.Remove((Component)o);
 			} else {
 				o.destroyed = true;
 			}
 		}
 
-		static void DestroyComponent(Component c) {
+		static void Farewell(Component c) {
 			var b = c as MonoBehaviour;
 			if (b != null && b.awoken && !b.destroyed) {
 				if (b.enabled && b.gameObject.activeSelf) Message(b, "OnDisable");
 				Message(b, "OnDestroy");
 				foreach (Coroutine r in b.routines) r.done = true;
 			}
-			c.destroyed = true;
 		}
 
 		static void ProcessDestroys() {

@@ -117,7 +117,8 @@ namespace UnityEngine {
 				if (Input.GetMouseButtonUp(b)) events.Add(new Event { type = EventType.MouseUp, button = b });
 			}
 			foreach (char c in Input.typed) {
-				KeyCode k = c == '\n' ? KeyCode.Return : c == '\b' ? KeyCode.Backspace : KeyCode.None;
+				// As the engine numbers them: a letter, digit or space is its lower-case character code.
+				KeyCode k = c == '\n' ? KeyCode.Return : c == '\b' ? KeyCode.Backspace : (KeyCode)char.ToLowerInvariant(c);
 				events.Add(new Event { type = EventType.KeyDown, character = c, keyCode = k });
 				events.Add(new Event { type = EventType.KeyUp, keyCode = k });
 			}
@@ -173,7 +174,8 @@ namespace UnityEngine {
 			Rect screen = ToScreen(r, out visible);
 			if (building != null && visible && color.a > 0f)
 				building.Add(new Drawn { kind = kind, rect = screen, text = text ?? "", style = style == null ? "" : style.name, enabled = enabled });
-			return visible && enabled && color.a > 0f && screen.Contains(Mouse);
+			// As in the engine, a control drawn fully transparent is not seen but still takes the mouse.
+			return visible && enabled && screen.Contains(Mouse);
 		}
 
 		static string Text(GUIContent c) { return c.text != "" || c.image == null ? c.text : "[" + c.image.name + "]"; }

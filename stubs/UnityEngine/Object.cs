@@ -8,7 +8,8 @@ namespace UnityEngine {
 		static int nextId = 1;
 		internal int id = nextId++;
 		internal bool destroyed;
-		public string name = "";
+		string name_ = "";
+		public virtual string name { get { return name_; } set { name_ = value; } }
 
 		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -152,7 +153,8 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		GameObject go;
-		public GameObject gameObject { get { return go; } internal set { go = value; name = value.name; } }
+		public GameObject gameObject { get { return go; } internal set { go = value; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 

@@ -1,6 +1,6 @@
 // Stands in for the game engine's physics, plainly: rigidbodies moved by velocity, forces and gravity on the
-// fixed step, resting on the solid colliders below them; raycasts against mesh triangles, boxes and spheres;
-// trigger and collision messages for the overlaps of a moving rigidbody's colliders.
+// fixed step, resting on the solid colliders below them and stopped by the walls before them; raycasts against
+// mesh triangles, boxes and spheres; trigger and collision messages for the overlaps of a moving rigidbody's colliders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -181,17 +181,19 @@ namespace UnityEngine {
 			Matrix4x4 w = transform.localToWorldMatrix;
 			Vector3[] v = m.vertices.Select(p => w.MultiplyPoint3x4(p)).ToArray();
 			if (v.Length == 0) return false;
-			Vector3 centre = Vector3.zero;
-			foreach (Vector3 p in v) centre += p;
-			centre /= v.Length;
-			int[] tri = m.triangles;
+			// Each connected piece of the mesh (a joined mesh has several) has its own centre.
+			int[] tri = m.triangles, piece = Enumerable.Range(0, v.Length).ToArray();
+			Func<int, int> root = null;
+			root = k => piece[k] == k ? k : (piece[k] = root(piece[k]));
+			for (int i = 0; i + 2 < tri.Length; i += 3) { piece[root(tri[i + 1])] = root(tri[i]); piece[root(tri[i + 2])] = root(tri[i]); }
+			var centre = Enumerable.Range(0, v.Length).GroupBy(root).ToDictionary(g => g.Key, g => g.Aggregate(Vector3.zero, (sum, k) => sum + v[k]) / g.Count());
 			float best = float.PositiveInfinity;
 			Vector3 bestNormal = Vector3.zero;
 			for (int i = 0; i + 2 < tri.Length; i += 3) {
 				Vector3 a = v[tri[i]], b = v[tri[i + 1]], c = v[tri[i + 2]];
 				Vector3 n = Vector3.Cross(b - a, c - a);
 				if (n.sqrMagnitude < 1e-12f) continue;
-				if (Vector3.Dot(n, (a + b + c) / 3f - centre) < 0f) n = -n;
+				if (Vector3.Dot(n, (a + b + c) / 3f - centre[root(tri[i])]) < 0f) n = -n;
 				if (Vector3.Dot(n, ray.direction) >= 0f) continue;
 				float t;
 				if (Intersect(ray, a, b, c, out t) && t < best) { best = t; bestNormal = n; }
@@ -276,6 +278,7 @@ namespace UnityEngine {
 					body.transform.position = before + body.velocity * dt;
 					if (!body.freezeRotation && body.angularVelocity != Vector3.zero)
 						body.transform.rotation = Quaternion.Euler(body.angularVelocity * Mathf.Rad2Deg * dt) * body.transform.rotation;
+					Block(body, own, all, before);
 					Rest(body, own, all, before);
 				}
 				foreach (Collider mine in own)
@@ -310,6 +313,28 @@ namespace UnityEngine {
 			body.transform.position += new Vector3(0, lift, 0);
 			float into = Vector3.Dot(body.velocity, normal);
 			if (into < 0f) body.velocity -= normal * into;
+		}
+
+		// A wall (an upright solid face) across its way, above the depth it sank in this step, stops the body there,
+		// touching it.
+		static void Block(Rigidbody body, List<Collider> own, List<Collider> all, Vector3 before) {
+			var solids = own.Where(c => !c.isTrigger).ToList();
+			float dx = body.transform.position.x - before.x;
+			if (solids.Count == 0 || dx == 0f) return;
+			Bounds b = solids[0].bounds;
+			foreach (Collider c in solids) b.Encapsulate(c.bounds);
+			var dir = new Vector3(Math.Sign(dx), 0, 0);
+			float reach = b.extents.x + Math.Abs(dx), stop = float.PositiveInfinity;
+			foreach (float y in new[] { b.min.y + Math.Abs(body.transform.position.y - before.y) + 0.05f, b.center.y, b.max.y - 0.01f }) {
+				var ray = new Ray(new Vector3(b.center.x - dx, y, b.center.z), dir);
+				foreach (Collider c in all) {
+					RaycastHit h;
+					if (!c.isTrigger && c.attachedRigidbody != body && c.Raycast(ray, out h, reach) && Math.Abs(h.normal.x) > 0.7f) stop = Math.Min(stop, h.distance);
+				}
+			}
+			if (stop == float.PositiveInfinity) return;
+			body.transform.position += dir * (stop - reach + 0.001f);
+			body.velocity = new Vector3(0, body.velocity.y, body.velocity.z);
 		}
 
 		static void Tell(KeyValuePair<Collider, Collider> pair, string phase) {

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using Obdalio;
+using Obdalio.Modules.Menu;
+using Obdalio.Modules.Scene;
+using UnityEngine;
+using Xunit;
+
+// The menu framework's routing and scene module, on which the title's menus rest.
+public class FrameworkTests : GameTest {
+	[Fact]
+	public void RoutesMatchWholeRequestsAndRunEveryMatchingController() {
+		Start();
+		string editor = new EditorSceneController().Path;
+		Assert.Equal(new[] { "new/Mine/PARIS", "new", "Mine", "PARIS" }, PathRouter.match("/editor/new/Mine/PARIS", editor));
+		// The groups of the branch not taken are dropped, so the name follows "load".
+		Assert.Equal(new[] { "load/My level", "load", "My level" }, PathRouter.match("/editor/load/My level", editor));
+		Assert.Empty(PathRouter.match("/", "/"));
+		Assert.Null(PathRouter.match("/editor/new/Mine", editor));
+		Assert.Null(PathRouter.match("/x", "/"));
+
+		Obdalio.Modules.Menu.Module menu = new Obdalio.Modules.Menu.Module().Add(new ModuleTest.MC1()).Add(new ModuleTest.MC1());
+		int n = game.Log.Count;
+		Assert.Equal(ExecutionResult.Found | ExecutionResult.Ok, menu.Execute("test/22/view", "more"));
+		Assert.Equal(new[] { "Log: 22, view, more, ", "Log: 22, view, more, " }, game.Log.Skip(n));
+		Assert.Equal(ExecutionResult.NotFound, menu.Execute("test/a/view"));
+		Assert.Equal("Warning: No controller found that matches \"test/a/view\"", game.Log.Last());
+
+		// The bundled checks log what they expect.
+		n = game.Log.Count;
+		ModuleTest.run();
+		PathRouterTest.run();
+		Assert.Equal(new[] {
+			"Log: 22, view, ", "Log: True", "Warning: No controller found that matches \"test/a/view\"", "Log: True",
+			"Log: Found in test/b: ", "Log: Found in test/([a-zA-Z^/])/start: c, ",
+			"Log: Found in test/([a-zA-Z^/])/start/(afterLoad|beforeLoad): c, beforeLoad, " }, game.Log.Skip(n));
+	}
+
+	[Fact]
+	public void SceneModuleLoadsOneSceneAtATimeAndCallsBackOnceLoaded() {
+		StartAtTitle();
+		Obdalio.Modules.Scene.Module scene = App.Instance.Scene;
+		object[] got = null;
+		Assert.False(scene.Load("Garage", a => { got = a; return true; }, null));
+		Assert.Equal(State.loading, scene.CurrentState);
+		Assert.False(scene.Load("Story", a => { throw new Exception("called while loading"); }, null));
+		Assert.Null(got);
+		game.Frames(1);
+		Assert.Equal("Garage", Application.loadedLevelName);
+		Assert.Equal(State.running, scene.CurrentState);
+		Assert.Empty(got);
+
+		// The current scene again: the callback at once with its arguments, and no reload.
+		GameObject garageMenu = GameObject.Find("GarageMenu");
+		object[] args = { "x" };
+		Assert.True(scene.Load("Garage", a => a == args, args));
+		game.Frames(1);
+		Assert.True(garageMenu);
+		Assert.Empty(game.Errors);
+	}
+}
