@@ -74,12 +74,15 @@ public class GameHost {
 	public bool Click(string text) {
 		GUI.Drawn d = Find(text);
 		if (d == null) return false;
+		Click(d);
+		return true;
+	}
+	public void Click(GUI.Drawn d) {
 		MoveMouse(d.rect.center);
 		Host.SetMouseButton(0, true);
 		Frames(1);
 		Host.SetMouseButton(0, false);
 		Frames(1);
-		return true;
 	}
 
 	public void Hold(string button) { Host.SetButton(button, true); }

@@ -4,14 +4,6 @@ using Xunit;
 
 // The title's menus: the main menu, options, help and credits, a new level and the custom level lists.
 public class MenuTests : GameTest {
-	void ClickAt(GUI.Drawn d) {
-		game.MoveMouse(d.rect.center);
-		Host.SetMouseButton(0, true);
-		game.Frames(1);
-		Host.SetMouseButton(0, false);
-		game.Frames(1);
-	}
-
 	// The options' two bars as drawn: the sound's value, then the music's.
 	string[] Bars() { return game.Screen.Where(d => d.kind == "Box" && d.text != "").Select(d => d.text).ToArray(); }
 
@@ -20,7 +12,7 @@ public class MenuTests : GameTest {
 		Click("levelEditorButton");
 		Click("newLevelButton");
 		WaitFor("NEW_YORK");
-		ClickAt(game.Screen.First(d => d.kind == "TextField"));
+		game.Click(game.Screen.First(d => d.kind == "TextField"));
 		game.Type(name);
 		Click("okButton");
 		WaitFor("User Level");
@@ -64,8 +56,8 @@ public class MenuTests : GameTest {
 		Click("optionsButton");
 		WaitFor("lessButton");
 		Assert.Equal(new[] { "1", "1" }, Bars());
-		ClickAt(game.Screen.First(d => d.text == "lessButton"));
-		ClickAt(game.Screen.First(d => d.text == "lessButton"));
+		game.Click(game.Screen.First(d => d.text == "lessButton"));
+		game.Click(game.Screen.First(d => d.text == "lessButton"));
 		Click("lessButton");
 		game.Frames(1);
 		Assert.Equal(new[] { "0.9", "0.95" }, Bars());
@@ -133,7 +125,7 @@ public class MenuTests : GameTest {
 		Click("NextButton");
 		Click("NextButton");
 		WaitFor("LONDON");
-		ClickAt(game.Screen.First(d => d.kind == "TextField"));
+		game.Click(game.Screen.First(d => d.kind == "TextField"));
 		game.Type("My level! is-the_best, #1 of them all");
 		Assert.Equal("My level isthe_best 1 of", game.Screen.First(d => d.kind == "TextField").text);
 		Click("okButton");
@@ -149,7 +141,7 @@ public class MenuTests : GameTest {
 		Click("levelEditorButton");
 		Click("newLevelButton");
 		WaitFor("NEW_YORK");
-		ClickAt(game.Screen.First(d => d.kind == "TextField"));
+		game.Click(game.Screen.First(d => d.kind == "TextField"));
 		game.Type("My level isthe_best 1 of");
 		Click("okButton");
 		WaitFor("Level already exists!");

@@ -9,14 +9,6 @@ public class StoryTests : GameTest {
 	static Player Skater { get { return (Player)Object.FindObjectOfType(typeof(Player)); } }
 	static TimerBehaviour Timer { get { return (TimerBehaviour)Object.FindObjectOfType(typeof(TimerBehaviour)); } }
 
-	void ClickAt(GUI.Drawn d) {
-		game.MoveMouse(d.rect.center);
-		Host.SetMouseButton(0, true);
-		game.Frames(1);
-		Host.SetMouseButton(0, false);
-		game.Frames(1);
-	}
-
 	void OpenCity(string city) {
 		Click("continueButton");
 		Click(city);
@@ -45,7 +37,7 @@ public class StoryTests : GameTest {
 		Assert.Null(game.Find("buttonUK"));
 		Assert.Equal("button", game.Find("Docks").style);
 		Assert.Equal("box", game.Find("Rooftops").style);
-		ClickAt(game.Screen.First(d => d.text == "backButton" && d.rect.x == game.Find("Docks").rect.x)); // the list's
+		game.Click(game.Screen.First(d => d.text == "backButton" && d.rect.x == game.Find("Docks").rect.x)); // the list's
 		Assert.Null(game.Find("Docks"));
 		Click("backButton");
 		WaitFor("continueButton");
@@ -156,7 +148,7 @@ public class StoryTests : GameTest {
 		WaitFor("okButton", 30);
 		Click("okButton");
 		Assert.NotNull(game.Find("Please enter your name!"));
-		ClickAt(game.Screen.First(d => d.kind == "TextField"));
+		game.Click(game.Screen.First(d => d.kind == "TextField"));
 		game.Type("Ann");
 		Click("okButton");
 		int score = Settings.survival_highscore.entries.Single().score;
