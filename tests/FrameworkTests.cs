@@ -58,4 +58,52 @@ public class FrameworkTests : GameTest {
 		Assert.True(garageMenu);
 		Assert.Empty(game.Errors);
 	}
+
+	public class Settings : AModule {
+		public string volume = "loud";
+		public override string Name() { return "settings"; }
+		public override void Init() { }
+	}
+
+	[Fact]
+	public void AppKeepsOneModuleANameAndWritesItsSettingsOnceTheControllersAreIn() {
+		StartAtTitle();
+		App.Instance.AddModule(new Settings());
+		Assert.Throws<ApplicationException>(() => App.Instance.AddModule(new Settings()));
+		Assert.Equal("loud", App.Instance.GetModule<Settings>("settings").volume);
+		Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => App.Instance.GetModule<Settings>("sound"));
+		App.Instance.AddModule(new Obdalio.Modules.Menu.Module());
+		Assert.Throws<InvalidCastException>(() => App.Instance.GetModule<Settings>("menu"));
+		string xml = App.Instance.getSettings();
+		Assert.Contains("<volume>loud</volume>", xml);
+		Assert.DoesNotContain("Controller", xml);
+	}
+
+	public class Views : APresenter {
+		public Obdalio.GUI.Toggle sound;
+		public Obdalio.GUI.Slider volume;
+	}
+
+	[Fact]
+	public void ToggleFlipsOnAClickAndASliderRunsFromMaxOnTheLeft() {
+		StartAtTitle();
+		Views views = null;
+		Host.Build(() => views = new GameObject("Views").AddComponent<Views>());
+		views.sound.Text = "sound";
+		views.sound.dimension = new Rect(0.3f, 0.1f, 0.4f, 0.1f);
+		views.volume.dimension = new Rect(0.3f, 0.5f, 0.4f, 0.1f);
+		int changes = 0;
+		views.sound.Change += (s, e) => changes++;
+		views.volume.Change += (s, e) => changes++;
+		Click("[ ] sound");
+		Assert.True(views.sound.val);
+		Assert.NotNull(game.Find("[x] sound"));
+		GUI.Drawn slider = game.Find("50");
+		game.MoveMouse(new Vector2(slider.rect.x + slider.rect.width / 4, slider.rect.center.y));
+		game.Run("mousedown");
+		game.Run("mouseup");
+		Assert.Equal(75f, views.volume.val, 1);
+		Assert.Equal(2, changes);
+		Assert.Empty(game.Errors);
+	}
 }

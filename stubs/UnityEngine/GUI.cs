@@ -248,6 +248,7 @@ namespace UnityEngine {
 			Rect screen = ToScreen(r, out visible);
 			bool over = Control(horizontal ? "HorizontalSlider" : "VerticalSlider", r, value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture), style, out id);
 			Event e = Event.current;
+			// A press on the slider takes the value under the mouse, and dragging carries it along.
 			if (e.type == EventType.MouseDown && over) { GUIUtility.hotControl = id; e.Use(); }
 			else if (e.type == EventType.MouseUp && GUIUtility.hotControl == id) { GUIUtility.hotControl = 0; e.Use(); return value; }
 			else if (e.type != EventType.MouseDrag || GUIUtility.hotControl != id) return value;

@@ -20,9 +20,11 @@ namespace Obdalio.Modules.Menu {
 		public override string Name() { return "menu"; }
 
 		/// <summary>
-		/// Sets or gets available controllers.
+		/// Sets or gets available controllers. They are registered in code, so the settings leave
+		/// them out.
 		/// </summary>
 		/// <value>Availble controllers</value>
+		[System.Xml.Serialization.XmlIgnore]
 		public List<AController> Controllers {
 			set { controllers = value; }
 			get { return controllers; }
