@@ -24,7 +24,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
@@ -35,7 +35,7 @@ namespace UnityEngine {
 		public static int targetFrameRate = -1;
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return Host.IsEditor; } }
-		public static RuntimePlatform platform { get { return Host.IsEditor ? RuntimePlatform.LinuxPlayer : RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
 		public static int loadedLevel { get { return levelIndex(loadedLevelName); } }
