@@ -39,6 +39,7 @@ public abstract class GameTest : IDisposable {
 	}
 
 	public void Dispose() {
+		Host.SystemLanguage = SystemLanguage.English;
 		if (Directory.Exists(writePath)) Directory.Delete(writePath, true);
 	}
 }

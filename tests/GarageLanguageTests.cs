@@ -76,34 +76,26 @@ public class LanguageTests : GameTest {
 	[Fact]
 	public void TheSystemLanguageIsTheDefaultTheDebugPanelSwitchesItAndTheChoiceIsKept() {
 		Host.SystemLanguage = SystemLanguage.French;
-		try {
-			StartAtTitle(editor: true);
-			Assert.NotNull(game.Find("pref lang: French"));
-			NameMissingShows("Donne un nom à ton niveau !");
-			Click("de");
-			NameMissingShows("Gib deinem Level einen Namen!");
-			Assert.NotNull(game.Find("pref lang: German"));
-			Assert.Empty(game.Errors);
+		StartAtTitle(editor: true);
+		Assert.NotNull(game.Find("pref lang: French"));
+		NameMissingShows("Donne un nom à ton niveau !");
+		Click("de");
+		NameMissingShows("Gib deinem Level einen Namen!");
+		Assert.NotNull(game.Find("pref lang: German"));
+		Assert.Empty(game.Errors);
 
-			StartAtTitle();
-			Assert.Null(game.Find("pref lang"));
-			Assert.DoesNotContain(game.Screen, d => d.text == "de");
-			NameMissingShows("Gib deinem Level einen Namen!");
-			Assert.Empty(game.Errors);
-		} finally {
-			Host.SystemLanguage = SystemLanguage.English;
-		}
+		StartAtTitle();
+		Assert.Null(game.Find("pref lang"));
+		Assert.DoesNotContain(game.Screen, d => d.text == "de");
+		NameMissingShows("Gib deinem Level einen Namen!");
+		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
 	public void AnUntranslatedSystemLanguageFallsBackToEnglish() {
 		Host.SystemLanguage = SystemLanguage.Japanese;
-		try {
-			StartAtTitle(editor: true);
-			Assert.NotNull(game.Find("pref lang: English"));
-			NameMissingShows("Enter a name for your level!");
-		} finally {
-			Host.SystemLanguage = SystemLanguage.English;
-		}
+		StartAtTitle(editor: true);
+		Assert.NotNull(game.Find("pref lang: English"));
+		NameMissingShows("Enter a name for your level!");
 	}
 }
