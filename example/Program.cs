@@ -123,7 +123,7 @@ public class GameHost {
 		case "hold": Hold(arg); return "";
 		case "release": Release(arg); return "";
 		case "press": Press(arg); return "";
-		case "type": Type(arg.Replace("\\n", "\n")); return "";
+		case "type": Type(arg.Replace("\\n", "\n").Replace("\\b", "\b")); return "";
 		case "mouse": {
 			float[] v = arg.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 			MoveMouse(new Vector2(v[0], v[1]));

@@ -29,8 +29,6 @@ namespace UnityEngine {
 		internal bool queued;
 		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
-		public void AddMixingTransform(Transform t) { }
 	}
 
 	public class Animation : Behaviour, IEnumerable {
@@ -44,7 +42,6 @@ namespace UnityEngine {
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip clip, string name) {
 			if (clip == null) return;
@@ -54,7 +51,6 @@ namespace UnityEngine {
 		}
 
 		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode) {
 			AnimationState s = this[name];
@@ -70,15 +66,6 @@ namespace UnityEngine {
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
-		public void Blend(string name) { Blend(name, 1f, 0.3f); }
-		public void Blend(string name, float weight) { Blend(name, weight, 0.3f); }
-		public void Blend(string name, float weight, float fadeLength) {
-			AnimationState s = this[name];
-			if (s == null) return;
-			s.enabled = true;
-			s.weight = weight;
-		}
-
 		public AnimationState CrossFadeQueued(string name) { return CrossFadeQueued(name, 0.3f, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength) { return CrossFadeQueued(name, fadeLength, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode) {
@@ -88,13 +75,9 @@ namespace UnityEngine {
 			else s.queued = true;
 			return s;
 		}
-		public AnimationState PlayQueued(string name) { return CrossFadeQueued(name, 0f); }
 
 		public void Stop() { foreach (AnimationState s in states) { Halt(s); s.queued = false; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { Halt(s); s.queued = false; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
 		static void Halt(AnimationState s) { s.enabled = false; s.time = 0f; s.weight = 0f; }
 
 		internal void Advance(float dt) {

@@ -8,18 +8,16 @@ namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float time, fixedTime, realtimeSinceStartup, unscaledDeltaTime;
-		public static int frameCount, renderedFrameCount;
+		public static float time, fixedTime, realtimeSinceStartup;
+		public static int renderedFrameCount;
 		internal static bool inFixedStep;
 		static float frameDelta;
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-		internal static void Reset() { timeScale = 1f; fixedDeltaTime = 0.02f; time = fixedTime = realtimeSinceStartup = 0f; frameCount = renderedFrameCount = 0; }
+		internal static void Reset() { timeScale = 1f; fixedDeltaTime = 0.02f; time = fixedTime = realtimeSinceStartup = 0f; renderedFrameCount = 0; }
 		internal static void Advance() {
-			unscaledDeltaTime = Host.FrameTime;
 			frameDelta = Host.FrameTime * timeScale;
 			time += frameDelta;
 			realtimeSinceStartup += Host.FrameTime;
-			frameCount++;
 			renderedFrameCount++;
 		}
 	}
@@ -38,7 +36,6 @@ namespace UnityEngine {
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
-		public static int loadedLevel { get { return levelIndex(loadedLevelName); } }
 		internal static int levelIndex(string name) { return Math.Max(0, Array.IndexOf(Host.SceneNames, name)); }
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; Engine.pendingAdditive = false; }
 		public static void LoadLevelAdditive(string name) { Engine.pendingLevel = name; Engine.pendingAdditive = true; }
@@ -51,10 +48,9 @@ namespace UnityEngine {
 		internal static int w = 1024, h = 768;
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
-		public static bool fullScreen;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static Resolution[] resolutions { get { return new[] { new Resolution { width = w, height = h, refreshRate = 60 } }; } }
-		public static void SetResolution(int width, int height, bool full) { w = width; h = height; fullScreen = full; }
+		public static void SetResolution(int width, int height, bool full) { w = width; h = height; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -73,7 +69,6 @@ namespace UnityEngine {
 		internal static List<Touch> touchList = new List<Touch>();
 		internal static string typed = "";
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-		public static bool multiTouchEnabled;
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int b) { return mouseHeld[b]; }
@@ -82,14 +77,11 @@ namespace UnityEngine {
 		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return held.Contains(name) && !wasHeld.Contains(name); }
 		public static bool GetButtonUp(string name) { return !held.Contains(name) && wasHeld.Contains(name); }
-		public static bool anyKey { get { return held.Count > 0 || mouseHeld.Any(x => x); } }
-		public static string inputString { get { return typed; } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
 
 		// What the host set for this frame is seen until the frame ends.
-		internal static void BeginFrame() { }
 		internal static void EndFrame() {
 			Array.Copy(mouseHeld, mouseWasHeld, 3);
 			wasHeld = new HashSet<string>(held);
@@ -122,13 +114,6 @@ namespace UnityEngine {
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string fallback) { string v; return Values.TryGetValue(key, out v) ? v : fallback; }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int fallback) { string v; return Values.TryGetValue(key, out v) ? int.Parse(v) : fallback; }
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float fallback) { string v; return Values.TryGetValue(key, out v) ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : fallback; }
-		public static void SetFloat(string key, float value) { SetString(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void Save() {
 			if (Host.PrefsFile == null) return;
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(Host.PrefsFile)));
@@ -143,8 +128,6 @@ namespace UnityEngine {
 		public static void LogException(Exception e) { Host.Log?.Invoke(LogType.Exception, e.ToString()); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 		public static void Break() { }
 	}
 

@@ -52,38 +52,23 @@ namespace UnityEngine {
 			return found;
 		}
 
-		internal static object Call(Component c, string name, object arg) {
-			MethodInfo m = Method(c.GetType(), name, 1) ?? Method(c.GetType(), name, 0);
-			if (m == null) return null;
-			try {
-				return m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
-			} catch (TargetInvocationException e) {
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
-			}
-		}
-
-		internal static bool Invoke(Component c, string name, object arg) {
-			MethodInfo m = Method(c.GetType(), name, 1) ?? Method(c.GetType(), name, 0);
+		// Calls the behaviour's method of that name taking at most args parameters (the argument if it takes one).
+		// An exception is logged, as the engine does; a returned IEnumerator runs as a coroutine. Says whether the
+		// method was there.
+		internal static bool Message(MonoBehaviour b, string name, object arg = null, int args = 0) {
+			if (b.destroyed) return false;
+			MethodInfo m = Method(b.GetType(), name, args);
 			if (m == null) return false;
-			object r = Call(c, name, arg);
-			if (r is IEnumerator) ((MonoBehaviour)c).StartCoroutine((IEnumerator)r);
-			return true;
-		}
-
-		static void Message(MonoBehaviour b, string name, object arg = null) {
-			if (b.destroyed) return;
-			MethodInfo m = Method(b.GetType(), name, arg == null ? 0 : 1);
-			if (m == null) return;
 			object r;
 			try {
 				r = m.Invoke(b, m.GetParameters().Length == 1 ? new[] { arg } : null);
 			} catch (TargetInvocationException e) {
 				Debug.LogException(e.InnerException);
 				if (Host.RethrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				return;
+				return true;
 			}
 			if (r is IEnumerator) b.StartCoroutine((IEnumerator)r);
+			return true;
 		}
 
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeSelf && Live(b.gameObject) && b.awoken; }
@@ -185,7 +170,7 @@ namespace UnityEngine {
 		}
 
 		// --- Instantiate ---
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
+		internal static Object Clone(Object original) {
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null) {
 				var copy = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
@@ -203,8 +188,8 @@ namespace UnityEngine {
 				result = CopyHierarchy(source, map);
 				buildingAssets = assets;
 				result.name = source.name + "(Clone)";
-				result.transform.localPosition = position ?? source.transform.position;
-				result.transform.localRotation = rotation ?? source.transform.rotation;
+				result.transform.localPosition = source.transform.position;
+				result.transform.localRotation = source.transform.rotation;
 				result.transform.localScale = source.transform.lossyScale;
 				Func<object, object> remap = o => o != null && map.TryGetValue(o, out object m) ? m : o;
 				foreach (var pair in map.ToList()) {
@@ -244,20 +229,12 @@ namespace UnityEngine {
 
 		// --- coroutines ---
 		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine) {
-			var c = new Coroutine { owner = b, method = routine.GetType().Name };
+			var c = new Coroutine { owner = b };
 			c.stack.Push(routine);
 			b.routines.Add(c);
 			coroutines.Add(c);
 			Advance(c);
 			return c;
-		}
-
-		internal static IEnumerator Later(MonoBehaviour b, string method, float time, float rate) {
-			yield return new WaitForSeconds(time);
-			do {
-				Invoke(b, method, null);
-				if (rate >= 0f) yield return new WaitForSeconds(rate);
-			} while (rate >= 0f);
 		}
 
 		static void Advance(Coroutine c) {
@@ -296,7 +273,6 @@ namespace UnityEngine {
 		// --- the frame ---
 		internal static void Frame() {
 			Time.Advance();
-			Input.BeginFrame();
 			StartAll();
 			fixedAccumulator += Time.deltaTime;
 			while (Time.timeScale > 0f && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f) {
@@ -342,7 +318,7 @@ namespace UnityEngine {
 			if (!additive) {
 				int index = Application.levelIndex(level);
 				foreach (MonoBehaviour b in Behaviours())
-					if (b.awoken && b.gameObject.activeSelf) Message(b, "OnLevelWasLoaded", index);
+					if (b.awoken && b.gameObject.activeSelf) Message(b, "OnLevelWasLoaded", index, 1);
 			}
 		}
 	}

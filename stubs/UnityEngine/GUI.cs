@@ -16,23 +16,12 @@ namespace UnityEngine {
 		public char character;
 		public KeyCode keyCode;
 		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type <= EventType.MouseDrag && type != EventType.KeyDown && type != EventType.KeyUp; } }
 		public void Use() { type = EventType.Used; }
-	}
-
-	public class GUIStyleState {
-		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	public class GUIStyle {
 		public string name = "";
-		public float fixedWidth, fixedHeight;
-		public int fontSize;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { name = other.name; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight; fontSize = other.fontSize; }
+		public float fixedWidth;
 		public static GUIStyle none { get { return new GUIStyle(); } }
 		public static implicit operator GUIStyle(string name) { return GUI.skin.FindStyle(name) ?? new GUIStyle { name = name }; }
 	}
@@ -57,7 +46,6 @@ namespace UnityEngine {
 			return new[] { box, button, label, textField, toggle, window, horizontalSlider, horizontalSliderThumb, verticalSlider, verticalSliderThumb, horizontalScrollbar, verticalScrollbar }.Concat(customStyles);
 		}
 		public GUIStyle FindStyle(string name) { return All().FirstOrDefault(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase)); }
-		public GUIStyle GetStyle(string name) { return FindStyle(name) ?? GUIStyle.none; }
 	}
 
 	public static class GUIUtility {
@@ -85,10 +73,9 @@ namespace UnityEngine {
 		static List<Drawn> building;
 		static GUISkin skin_, defaultSkin;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Color color = Color.white;
 		public static int depth;
-		public static bool enabled = true, changed;
-		public static string tooltip = "";
+		public static bool enabled = true;
 		public static GUISkin skin {
 			get { return skin_ ?? (defaultSkin ?? (defaultSkin = new GUISkin { name = "default" })); }
 			set { skin_ = value; }
@@ -138,7 +125,7 @@ namespace UnityEngine {
 			Event.current = e;
 			foreach (MonoBehaviour b in order) {
 				matrix = Matrix4x4.identity;
-				color = backgroundColor = contentColor = Color.white;
+				color = Color.white;
 				enabled = true;
 				depth = 0;
 				skin_ = null;
@@ -189,7 +176,6 @@ namespace UnityEngine {
 		public static void Box(Rect r, string text, GUIStyle style) { Control("Box", r, text, style, out _); }
 		public static void Box(Rect r, Texture image) { Box(r, image, skin.box); }
 		public static void Box(Rect r, Texture image, GUIStyle style) { Box(r, Text(new GUIContent(image)), style); }
-		public static void DrawTexture(Rect r, Texture image) { Control("Texture", r, Text(new GUIContent(image)), null, out _); }
 
 		public static bool Button(Rect r, string text) { return Button(r, text, skin.button); }
 		public static bool Button(Rect r, Texture image) { return Button(r, Text(new GUIContent(image)), skin.button); }
@@ -233,7 +219,6 @@ namespace UnityEngine {
 				if (e.character == '\b') { if (text.Length > 0) text = text.Substring(0, text.Length - 1); }
 				else if (e.character >= ' ' && (maxLength < 0 || text.Length < maxLength)) text += e.character;
 				if (e.character != '\n') e.Use();
-				changed = true;
 			}
 			return text;
 		}
@@ -253,7 +238,6 @@ namespace UnityEngine {
 			else if (e.type == EventType.MouseUp && GUIUtility.hotControl == id) { GUIUtility.hotControl = 0; e.Use(); return value; }
 			else if (e.type != EventType.MouseDrag || GUIUtility.hotControl != id) return value;
 			float t = horizontal ? (Mouse.x - screen.x) / screen.width : (Mouse.y - screen.y) / screen.height;
-			changed = true;
 			return start + (end - start) * Mathf.Clamp01(t);
 		}
 

@@ -16,15 +16,9 @@ namespace UnityEngine {
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
-	public class ContactPoint {
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
-	}
-
 	public class Collision {
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
@@ -36,8 +30,6 @@ namespace UnityEngine {
 		public bool useGravity = true, isKinematic, freezeRotation;
 		public Vector3 centerOfMass;
 		internal Vector3 force, impulse;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
@@ -50,12 +42,6 @@ namespace UnityEngine {
 			default: impulse += f; break;
 			}
 		}
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			var r = (Rigidbody)copy;
@@ -117,34 +103,12 @@ namespace UnityEngine {
 			}
 			if (tmin > tmax || tmin < 0f) return false;
 			Vector3 p = transform.TransformPoint(o + center + d * tmin);
-			return Hit(ray, distance, ref hit, Vector3.Distance(ray.origin, p), transform.TransformDirection(n));
+			return Hit(ray, distance, ref hit, Vector3.Distance(ray.origin, p), transform.rotation * n);
 		}
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			base.CopyTo(copy, remap);
 			((BoxCollider)copy).center = center;
 			((BoxCollider)copy).size = size;
-		}
-	}
-
-	public class SphereCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * WorldRadius); } }
-		public override bool Raycast(Ray ray, out RaycastHit hit, float distance) {
-			hit = new RaycastHit();
-			Vector3 c = transform.TransformPoint(center), oc = ray.origin - c;
-			float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r;
-			if (q <= 0f) return false;
-			float disc = b * b - q;
-			if (disc < 0f) return false;
-			float t = -b - (float)Math.Sqrt(disc);
-			return Hit(ray, distance, ref hit, t, ray.GetPoint(t) - c);
-		}
-		internal override void CopyTo(Component copy, Func<object, object> remap) {
-			base.CopyTo(copy, remap);
-			((SphereCollider)copy).center = center;
-			((SphereCollider)copy).radius = radius;
 		}
 	}
 
@@ -235,11 +199,7 @@ namespace UnityEngine {
 			return Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) {
 			hit = new RaycastHit();
 			var ray = new Ray(origin, direction);
@@ -293,11 +253,19 @@ namespace UnityEngine {
 		}
 
 		// Lifts the body out of the solid colliders under it and takes away the velocity into them.
-		static void Rest(Rigidbody body, List<Collider> own, List<Collider> all, Vector3 before) {
+		// The bounds of the body's solid colliders, where it has any.
+		static bool Solid(List<Collider> own, out Bounds b) {
+			b = new Bounds();
 			var solids = own.Where(c => !c.isTrigger).ToList();
-			if (solids.Count == 0) return;
-			Bounds b = solids[0].bounds;
+			if (solids.Count == 0) return false;
+			b = solids[0].bounds;
 			foreach (Collider c in solids) b.Encapsulate(c.bounds);
+			return true;
+		}
+
+		static void Rest(Rigidbody body, List<Collider> own, List<Collider> all, Vector3 before) {
+			Bounds b;
+			if (!Solid(own, out b)) return;
 			float rise = Math.Max(b.extents.y, Math.Abs(body.transform.position.y - before.y) + 0.05f);
 			float lift = 0f;
 			Vector3 normal = Vector3.up;
@@ -318,11 +286,9 @@ namespace UnityEngine {
 		// A wall (an upright solid face) across its way, above the depth it sank in this step, stops the body there,
 		// touching it.
 		static void Block(Rigidbody body, List<Collider> own, List<Collider> all, Vector3 before) {
-			var solids = own.Where(c => !c.isTrigger).ToList();
 			float dx = body.transform.position.x - before.x;
-			if (solids.Count == 0 || dx == 0f) return;
-			Bounds b = solids[0].bounds;
-			foreach (Collider c in solids) b.Encapsulate(c.bounds);
+			Bounds b;
+			if (dx == 0f || !Solid(own, out b)) return;
 			var dir = new Vector3(Math.Sign(dx), 0, 0);
 			float reach = b.extents.x + Math.Abs(dx), stop = float.PositiveInfinity;
 			foreach (float y in new[] { b.min.y + Math.Abs(body.transform.position.y - before.y) + 0.05f, b.center.y, b.max.y - 0.01f }) {

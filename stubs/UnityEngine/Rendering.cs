@@ -13,23 +13,17 @@ namespace UnityEngine {
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
-	public class Shader : Object {
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
-
 	public class Material : Object {
 		public Texture mainTexture;
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-		public Shader shader;
+		public Vector2 mainTextureOffset;
 		public Material() { }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; shader = source.shader; }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; mainTextureOffset = source.mainTextureOffset; }
 	}
 
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
 		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
 		public Bounds bounds {
 			get {
 				if (vertices.Length == 0) return new Bounds();
@@ -38,8 +32,6 @@ namespace UnityEngine {
 				return b;
 			}
 		}
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component {
@@ -49,7 +41,7 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true, castShadows, receiveShadows;
+		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
 		bool own;
 		public Material sharedMaterial {
@@ -78,7 +70,6 @@ namespace UnityEngine {
 				return b;
 			}
 		}
-		public bool isVisible { get { return enabled; } }
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			var r = (Renderer)copy;
 			r.enabled = enabled;
@@ -86,21 +77,16 @@ namespace UnityEngine {
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour {
 		public bool orthographic;
-		public float orthographicSize = 5f, fieldOfView = 60f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float orthographicSize = 5f, depth;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
-		public static Camera main {
-			get { foreach (Object o in Engine.FindAll(typeof(Camera))) if (((Camera)o).tag == "MainCamera" || o.name == "Main Camera") return (Camera)o; return null; }
-		}
 		Rect Pixels { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		// Orthographic: screen pixels map linearly onto the view, orthographicSize half its height.
 		public Vector3 ScreenToWorldPoint(Vector3 p) {
@@ -115,12 +101,11 @@ namespace UnityEngine {
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
 			return new Vector3(px.x + (local.x / halfW + 1f) / 2f * px.width, px.y + (local.y / halfH + 1f) / 2f * px.height, local.z);
 		}
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward); }
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			base.CopyTo(copy, remap);
 			var c = (Camera)copy;
 			c.orthographic = orthographic; c.orthographicSize = orthographicSize; c.rect = rect; c.depth = depth;
-			c.clearFlags = clearFlags; c.backgroundColor = backgroundColor; c.fieldOfView = fieldOfView;
+			c.clearFlags = clearFlags; c.backgroundColor = backgroundColor;
 		}
 	}
 
@@ -132,12 +117,7 @@ namespace UnityEngine {
 	}
 
 	public class ParticleEmitter : Component {
-		public bool emit = true, enabled = true;
-		public float minEmission, maxEmission;
-		public int particleCount;
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
+		public bool emit = true;
 		internal override void CopyTo(Component copy, Func<object, object> remap) { ((ParticleEmitter)copy).emit = emit; }
 	}
 
@@ -149,7 +129,7 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public bool loop, playOnAwake = true, mute;
+		public bool loop;
 		public float volume = 1f, pitch = 1f;
 		bool playing;
 		// Every clip this source started, with its volume: what a listener would have heard.
@@ -157,18 +137,13 @@ namespace UnityEngine {
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = clip != null; if (clip != null) played.Add(new KeyValuePair<AudioClip, float>(clip, volume)); }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) played.Add(new KeyValuePair<AudioClip, float>(c, volume * volumeScale)); }
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			base.CopyTo(copy, remap);
 			var a = (AudioSource)copy;
-			a.clip = clip; a.loop = loop; a.playOnAwake = playOnAwake; a.volume = volume; a.pitch = pitch;
+			a.clip = clip; a.loop = loop; a.volume = volume; a.pitch = pitch;
 		}
-	}
-
-	public class AudioListener : Behaviour {
-		public static float volume = 1f;
 	}
 
 	public static class LayerMask {

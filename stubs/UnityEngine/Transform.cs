@@ -22,8 +22,6 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) { return Find(name); }
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
-		public bool IsChildOf(Transform t) { return this == t || (parent_ != null && parent_.IsChildOf(t)); }
-		public void DetachChildren() { foreach (Transform c in Children()) c.parent = null; }
 
 		public Matrix4x4 localToWorldMatrix {
 			get {
@@ -42,13 +40,9 @@ namespace UnityEngine {
 			set { localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale {
 			get { return parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); }
 		}
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Transform parent {
 			get { return parent_; }
@@ -74,12 +68,6 @@ namespace UnityEngine {
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public void Translate(Vector3 d) { localPosition += localRotation * d; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			var t = (Transform)copy;
