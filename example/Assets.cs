@@ -15,7 +15,7 @@ static class Assets {
 			triangles = Enumerable.Range(0, 6).SelectMany(f => new[] { 0, 1, 2, 0, 2, 3 }.Select(k => faces[f * 4 + k])).ToArray()
 		};
 	}
-	static Mesh Box(float x0, float x1, float y0, float y1, float z0 = -1f, float z1 = 1f) { return Prism(x0, x1, y0, y1, y1, z0, z1); }
+	public static Mesh Box(float x0, float x1, float y0, float y1, float z0 = -1f, float z1 = 1f) { return Prism(x0, x1, y0, y1, y1, z0, z1); }
 	static Mesh Join(Mesh a, Mesh b) {
 		return new Mesh { vertices = a.vertices.Concat(b.vertices).ToArray(), triangles = a.triangles.Concat(b.triangles.Select(t => t + a.vertices.Length)).ToArray() };
 	}

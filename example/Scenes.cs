@@ -106,7 +106,7 @@ static class Scenes {
 		return animation;
 	}
 
-	// The player: the skater with its model, wheels and jet pack, and one move of each kind.
+	// The player: the skater with its model, wheels, board and jet pack, and one move of each kind.
 	static void Player() {
 		GameObject player = new GameObject("Player");
 		GameObject model = Child(player, "Model", Vector3.zero);
@@ -123,6 +123,10 @@ static class Scenes {
 		skater.backWheels = Child(player, "BackWheels", new Vector3(-0.3f, 0.05f, 0));
 		skater.frontWheels.AddComponent<SkaterWheel>();
 		skater.backWheels.AddComponent<SkaterWheel>();
+		// The board, as the garage's (Assets): blank, its skin on the second material.
+		GameObject board = Child(player, "Board", new Vector3(0, 0.15f, 0));
+		board.AddComponent<MeshFilter>().sharedMesh = Assets.Box(-0.4f, 0.4f, -0.05f, 0.05f, -0.12f, 0.12f);
+		board.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(), new Material() };
 		skater.leanForwardClip = model.animation.GetClip("LeanForward");
 		skater.leanBackwardClip = model.animation.GetClip("LeanBackward");
 		Skater.SkaterFSM moves = skater.Moves;

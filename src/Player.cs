@@ -24,6 +24,9 @@ public class Player : MonoBehaviour
 	private void Start()
 	{
 		UnityHelpers.FindObjectOfType<FollowerCam>().target = GetComponent<CamTarget>();
+		// The board chosen in the garage, skinned as the garage shows it.
+		SkateboardTextureHelper.SkateboardSkins skin = (SkateboardTextureHelper.SkateboardSkins)Singleton<GlobalSettings>.Instance.board;
+		transform.FindChild("Board").gameObject.renderer.materials[1].mainTextureOffset = SkateboardTextureHelper.GetUVOffsetOfSkin(skin);
 	}
 
 	public void Respawn()

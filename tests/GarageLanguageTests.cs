@@ -45,6 +45,12 @@ public class GarageTests : GameTest {
 		Click("okButton");
 		WaitFor("continueButton");
 		Assert.Null(game.Find("In the Garage"));
+		// The skater rides the chosen board.
+		Click("continueButton");
+		Click("buttonUSA");
+		Click("Docks");
+		WaitFor("GO!");
+		Assert.Equal(SkateboardTextureHelper.GetUVOffsetOfSkin(SkateboardTextureHelper.SkateboardSkins.Board06), GameObject.Find("Player").transform.FindChild("Board").renderer.materials[1].mainTextureOffset);
 		Assert.Empty(game.Errors);
 
 		Start();
