@@ -156,6 +156,10 @@ public static class Program {
 			else { Console.Error.WriteLine(Usage); return 2; }
 		}
 		Directory.CreateDirectory(writePath);
+		// The machine's language, as the engine reads it; one the engine has no value for leaves the stand-in's.
+		SystemLanguage language;
+		if (Enum.TryParse(CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName, out language))
+			Host.SystemLanguage = language;
 		using (TextWriter logFile = log == null ? TextWriter.Null : new StreamWriter(log)) {
 			var game = new GameHost(writePath, editor, logFile);
 			game.Frames(1);

@@ -18,17 +18,21 @@ public class I18n : Singleton<I18n> {
 	public SystemLanguage language {
 		get { return current; }
 		set {
-			current = value;
 			PlayerPrefs.SetString("PreferredLanguage", value.ToString());
 			PlayerPrefs.Save();
-			texts.Clear();
-			TextAsset file = Resources.Load("translations/" + value) as TextAsset;
-			if (file != null) {
-				foreach (string line in file.text.Split('\n')) {
-					string[] pair = line.TrimEnd('\r').Split('\t');
-					if (pair.Length == 2)
-						texts[pair[0]] = pair[1];
-				}
+			Load(value);
+		}
+	}
+
+	private void Load(SystemLanguage value) {
+		current = value;
+		texts.Clear();
+		TextAsset file = Resources.Load("translations/" + value) as TextAsset;
+		if (file != null) {
+			foreach (string line in file.text.Split('\n')) {
+				string[] pair = line.TrimEnd('\r').Split('\t');
+				if (pair.Length == 2)
+					texts[pair[0]] = pair[1];
 			}
 		}
 	}
@@ -38,11 +42,11 @@ public class I18n : Singleton<I18n> {
 	/// </summary>
 	public SystemLanguage GetDefaultLanguage() {
 		if (PlayerPrefs.HasKey("PreferredLanguage"))
-			language = (SystemLanguage) System.Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("PreferredLanguage"));
+			Load((SystemLanguage) System.Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("PreferredLanguage")));
 		else if (Resources.Load("translations/" + system_language) != null)
-			language = system_language;
+			Load(system_language);
 		else
-			language = SystemLanguage.English;
+			Load(SystemLanguage.English);
 		return language;
 	}
 

@@ -77,8 +77,12 @@ public class LanguageTests : GameTest {
 	public void TheSystemLanguageIsTheDefaultTheDebugPanelSwitchesItAndTheChoiceIsKept() {
 		Host.SystemLanguage = SystemLanguage.French;
 		StartAtTitle(editor: true);
-		Assert.NotNull(game.Find("pref lang: French"));
 		NameMissingShows("Donne un nom à ton niveau !");
+
+		// Nothing picked: the next start follows the system language.
+		Host.SystemLanguage = SystemLanguage.Italian;
+		StartAtTitle(editor: true);
+		NameMissingShows("Dai un nome al tuo livello!");
 		Click("de");
 		NameMissingShows("Gib deinem Level einen Namen!");
 		Assert.NotNull(game.Find("pref lang: German"));
@@ -95,7 +99,6 @@ public class LanguageTests : GameTest {
 	public void AnUntranslatedSystemLanguageFallsBackToEnglish() {
 		Host.SystemLanguage = SystemLanguage.Japanese;
 		StartAtTitle(editor: true);
-		Assert.NotNull(game.Find("pref lang: English"));
 		NameMissingShows("Enter a name for your level!");
 	}
 }
