@@ -113,7 +113,7 @@ static class Assets {
 			// Its trigger is a child named SpawnPoint, where the player hears it; one on the root would switch it off.
 			Part(Item("SpawnPoint", typeof(ItemBehaviour), null).gameObject, "SpawnPoint", typeof(ItemTrigger), Box(-0.4f, 0.4f, -0.4f, 0.4f));
 			// LetterBehaviour takes its letter from the root's name; these are the letters of the HUD's words.
-			foreach (char letter in "ABCDEFGHIKLMNOPQRSTUVWYZ")
+			foreach (char letter in "ABCDEFGHIKLMNOPQRSTUVWXYZ")
 				Item("Letter_" + letter, typeof(LetterItemBehaviour), typeof(LetterBehaviour));
 
 			foreach (var (name, w, h) in new[] { ("Sign", 0.5f, 0.5f), ("Lamp", 0.2f, 0.8f) })

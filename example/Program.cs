@@ -31,7 +31,10 @@ public class GameHost {
 			else Log.Add(type + ": " + message);
 		};
 		Assets.Register();
-		Host.Build(() => new GameObject("ProductionContext").AddComponent<ProductionContext>());
+		Host.Build(() => {
+			new GameObject("ProductionContext").AddComponent<ProductionContext>();
+			new GameObject("MusicPlayer").AddComponent<MusicPlayerBehaviour>();
+		});
 	}
 
 	static Dictionary<FieldInfo, object> fresh;
@@ -143,7 +146,7 @@ public class GameHost {
 public static class Program {
 	const string Usage = "usage: Example [--editor] [--write-path DIR] [--log FILE]\n"
 		+ "commands on standard input: frames N | seconds S | click TEXT | hold NAME | release NAME | press NAME\n"
-		+ "  | type TEXT (\\n is Enter) | mouse X Y | mousedown [B] | mouseup [B] | screen | scene | errors";
+		+ "  | type TEXT (\\n is Enter, \\b deletes) | mouse X Y | mousedown [B] | mouseup [B] | screen | scene | errors";
 
 	public static int Main(string[] args) {
 		bool editor = false;

@@ -45,7 +45,11 @@ static class Scenes {
 			new GameObject("BG-Camera").AddComponent<Camera>();
 			Make<IngameHUD>("IngameHUD");
 			Make<LevelIntro>("LevelIntro");
-			Hidden<LevelResultMenu>(); Hidden<Dialog>();
+			Hidden<LevelResultMenu>();
+			// The dialog stops the time once its In has played to the end, where In stays: a short one, so that the
+			// level stops as the dialog shows.
+			Clips(Hidden<Dialog>().connectedGO = new GameObject("DialogAnimation"), "Loop", "Out")
+				.AddClip(new AnimationClip("In", 0.25f) { wrapMode = WrapMode.ClampForever }, "In");
 			Make<WeatherEffectInstancer>("WeatherEffectInstancer");
 			Make<NotifyUserBehaviour>("NotifyUserBehaviour");
 			Make<LevelBehaviour>("Level");
@@ -91,7 +95,7 @@ static class Scenes {
 		return go;
 	}
 
-	static void Hidden<T>() where T : Behaviour { Make<T>(typeof(T).Name).GetComponent<T>().enabled = false; }
+	static T Hidden<T>() where T : Behaviour { T behaviour = Make<T>(typeof(T).Name).GetComponent<T>(); behaviour.enabled = false; return behaviour; }
 
 	static GameObject Camera() {
 		GameObject go = Make<Camera>("Camera");

@@ -32,6 +32,12 @@ static class Views {
 
 	static void Stack(object owner, Rect area) {
 		List<FieldInfo> fields = ViewFields(owner);
+		// A scroll area's background box lies under all of it; the rest stack over it, so the content fills the scrolled height.
+		if (owner is ScrollContainer)
+			foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(Box)).ToList()) {
+				((Box)f.GetValue(owner)).dimension = area;
+				fields.Remove(f);
+			}
 		for (int i = 0; i < fields.Count; i++) {
 			var element = fields[i].GetValue(owner) as Element;
 			if (element == null) continue;

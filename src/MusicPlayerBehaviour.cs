@@ -43,7 +43,10 @@ public class MusicPlayerBehaviour : MonoBehaviour {
 	private AudioSource music;
 	private AudioSource sfx;
 
+	// A scene's player (the boot scene holds one) is the instance too, kept across scenes as a made one is.
 	void Awake() {
+		player = this;
+		DontDestroyOnLoad(gameObject);
 		music = gameObject.AddComponent<AudioSource>();
 		music.clip = Resources.Load("Sounds/music") as AudioClip;
 		music.loop = true;

@@ -69,6 +69,10 @@ public class MenuTests : GameTest {
 		WaitFor("continueButton");
 
 		StartAtTitle();
+		// The boot scene's music plays from the title, before any click, at the stored volume.
+		AudioSource music = GameObject.Find("MusicPlayer").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		Assert.Equal(0.95f, music.volume, 3);
 		Click("optionsButton");
 		WaitFor("lessButton");
 		Assert.Equal(new[] { "0.9", "0.95" }, Bars());
@@ -178,5 +182,22 @@ public class MenuTests : GameTest {
 		Assert.Contains(game.Screen, d => d.text == "Mine");
 		Assert.Equal("Level", Application.loadedLevelName);
 		Assert.Equal("Mine", UnityHelpers.FindObjectOfType<LevelBehaviour>().level_name);
+
+		// In the editor the story levels are listed too: a drag into the list from below it scrolls to the last one.
+		StartAtTitle(editor: true);
+		Click("levelEditorButton");
+		Click("loadLevelButton");
+		WaitFor("Mine");
+		Rect list = game.Screen.First(d => d.kind == "ScrollView").rect;
+		Host.SetMouseButton(0, true);
+		foreach (float y in new[] { list.yMax + 5, list.yMax - 5, list.y + 5 }) {
+			game.MoveMouse(new Vector2(list.center.x, y));
+			game.Frames(1);
+		}
+		Host.SetMouseButton(0, false);
+		game.Frames(1);
+		Click("story/PARIS/market");
+		WaitFor("slicesTab");
+		Assert.Equal("story/PARIS/market", EditorSceneController.level_name);
 	}
 }

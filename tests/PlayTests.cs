@@ -83,9 +83,14 @@ public class PlayTests : GameTest {
 		Click("backToMenuButton");
 		WaitFor("Do you really want to leave the level?");
 		Assert.False(Skater.controllable);
+		game.Seconds(0.5f);
+		float asked = Find<TimerBehaviour>().GetTime();
+		game.Seconds(1);
+		Assert.Equal(asked, Find<TimerBehaviour>().GetTime());
 		Click("backButton");
 		WaitFor("gamePauseButton");
 		Assert.True(Skater.controllable);
+		Assert.Equal(1f, Time.timeScale);
 		Click("backToMenuButton");
 		Click("okButton");
 		WaitFor("continueButton");
@@ -255,12 +260,12 @@ public class PlayTests : GameTest {
 
 	[Fact]
 	public void LettersMoreThanThreeSecondsApartSpellNothing() {
-		Custom("words", "Flat Flat Flat Flat", "Letter_B:300 Letter_L:400 Letter_A:500 Letter_C:600 Letter_K:3500");
+		Custom("words", "Flat Flat Flat Flat", "Letter_V:300 Letter_E:400 Letter_X:500 Letter_L:600 Letter_E:700 Letter_Y:3500");
 		game.Hold("Accelerate");
-		Until(() => X > 7);
-		Assert.NotNull(game.Find("BLAC"));
+		Until(() => X > 8);
+		Assert.NotNull(game.Find("VEXLE"));
 		Until(() => X > 36);
-		Assert.Contains(game.Screen, d => d.text == "K");
+		Assert.Contains(game.Screen, d => d.text == "Y");
 		Assert.Equal(0, Score);
 		Assert.Empty(game.Errors);
 	}
