@@ -104,6 +104,12 @@ public class FrameworkTests : GameTest {
 		game.Run("mouseup");
 		Assert.Equal(75f, views.volume.val, 1);
 		Assert.Equal(2, changes);
+		// A clone keeps what Element holds.
+		views.sound.disabled = true;
+		views.sound.color = Color.black;
+		views.sound.texture = new Texture2D(4, 2);
+		var copy = (Obdalio.GUI.Toggle)views.sound.Clone();
+		Assert.Equal((views.sound.dimension, true, Color.black, 4), (copy.dimension, copy.disabled, copy.color, copy.texture?.width ?? 0));
 		Assert.Empty(game.Errors);
 	}
 }

@@ -15,7 +15,7 @@ namespace Obdalio.GUI
 		public string style = "toggle";
 		
 		public Toggle() {}
-		public Toggle(Toggle e)
+		public Toggle(Toggle e) : base(e)
 		{
 			Text = text = e.text;
 			val = e.val;
