@@ -20,10 +20,14 @@ public class Highscore {
 		return entry;
 	}
 
-	public int GetScore(string level) { return Get(level).score; }
+	private LevelEntry Find(string level) {
+		return entries.Find(e => e.level == level) ?? new LevelEntry();
+	}
+
+	public int GetScore(string level) { return Find(level).score; }
 	public void SetScore(string level, int score) { Get(level).score = score; }
-	public float GetTime(string level) { return Get(level).time; }
+	public float GetTime(string level) { return Find(level).time; }
 	public void SetTime(string level, float time) { Get(level).time = time; }
-	public bool IsPerfect(string level) { return Get(level).perfect; }
+	public bool IsPerfect(string level) { return Find(level).perfect; }
 	public void SetPerfect(string level) { Get(level).perfect = true; }
 }
