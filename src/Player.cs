@@ -14,7 +14,7 @@ public class Player : MonoBehaviour
 	private PlayerAttachedScore trickScore;
 
 	/// <summary>
-	/// Looked up on each use, since the level calls Respawn from its Awake.
+	/// The skater on the same object, a plain lookup on each use.
 	/// </summary>
 	private ASkater skater
 	{
