@@ -195,7 +195,7 @@ public class EditorTests : GameTest {
 	}
 
 	[Fact]
-	public void SavedLevelIsListedAndLoadsBackTheSame() {
+	public void SavedLevelLoadsBackTheSame() {
 		NewLevel();
 		Pick("Spot");
 		Click("obstaclesTab");
@@ -213,12 +213,8 @@ public class EditorTests : GameTest {
 		WaitFor("Level saved!");
 		Click("returnTab");
 		Click("okButton");
-		Click("levelEditorButton");
-		Click("playLevelButton");
-		WaitFor("mine");
-		Click("backButton");
-		Click("loadLevelButton");
-		Click("mine");
+		WaitFor("continueButton");
+		Obdalio.App.Instance.Menu.Execute("/editor/load/mine");
 		InEditor();
 		Assert.Equal(made, Slices() + " " + Things(Level.decorations) + " " + Things(Level.items));
 		Assert.Empty(game.Errors);

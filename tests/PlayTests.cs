@@ -205,7 +205,7 @@ public class PlayTests : GameTest {
 				("Multiplier", "Score Multiplier", "ITEM_SCORE_MULTIPLIER", () => Find<ScoreCounter>().Multiplier == 2, 5), ("SpeedLimit", "Speed Limit", "ITEM_SPEED_LIMIT", speed16, 5),
 				("Spring", "Spring", "ITEM_SPRING", () => Skater.Velocity.y > 5, 0), ("TimeBonus", "-2s", "ITEM_TIME_BONUS", () => Find<TimerBehaviour>().GetTime() < 0.1f, 0),
 				("ZoomOut", "Camera Zoom", "ITEM_ZOOM", () => cam().orthoDistanceScale == 1.4f, 3.5f), ("Rain", "Es regnet!", "ITEM_RAIN", emitting, 5), ("Snow", "Es schneit!", "ITEM_SNOW", emitting, 5),
-				("skateboard_1", "New board!", "ITEM_NEW_BOARD", () => GlobalSettings.Instance.IsBoardUnlocked(1), 0), ("Letter_A", "A", "ITEM_LETTER", () => true, 0),
+				("skateboard_1", "New board!", "ITEM_NEW_BOARD", () => GlobalSettings.Instance.IsBoardUnlocked(1), 0), ("Letter_A", "A", "ITEM_LETTER", () => Find<IngameHUD>().menu.HUDLetters.Text == "A", 0),
 				("Teleporter", "Portal", "ITEM_TELEPORT", () => X > 24, 0) }) {
 			game = null;
 			Custom(item, "Flat Flat Flat Flat", item + ":400" + (item == "Teleporter" ? " Target:2500" : ""));
