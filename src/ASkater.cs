@@ -294,7 +294,9 @@ public abstract class ASkater : MonoBehaviour
             Speed = Velocity.x;
         }
 
-        if (controllable && Moves.Current != null)
+        // As in Update, the win move keeps its step after control is taken away, so the won skater
+        // stays where it won.
+        if ((controllable && Moves.Current != null) || Moves.Current is WinMove)
         {
             Moves.Current.FixedUpdate(this);
         }

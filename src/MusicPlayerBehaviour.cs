@@ -33,7 +33,6 @@ public class MusicPlayerBehaviour : MonoBehaviour {
 		get {
 			if (player == null) {
 				GameObject go = new GameObject("MusicPlayer");
-				DontDestroyOnLoad(go);
 				player = go.AddComponent<MusicPlayerBehaviour>();
 			}
 			return player;

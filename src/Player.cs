@@ -47,7 +47,7 @@ public class Player : MonoBehaviour
 		// The level respawns the skater once more when the survival countdown runs out: that ends
 		// the run with the win, which shows the result.
 		if (UnityHelpers.FindObjectOfType<LevelBehaviour>().IsInSurvivalMode() && UnityHelpers.FindObjectOfType<TimerBehaviour>().Expired())
-			skater.Moves.ChangeTo("win");
+			Win();
 	}
 
 	public void Restart()
@@ -74,6 +74,15 @@ public class Player : MonoBehaviour
 		LevelBehaviour level = UnityHelpers.FindObjectOfType<LevelBehaviour>();
 		ItemBehaviour spawn = level.items.Where(x => x.name.Contains("SpawnPoint")).OrderBy(x => x.transform.position.x).FirstOrDefault();
 		lastRespawnPoint = spawn != null ? spawn.transform.position : level.transform.position + new Vector3(1, 2, 0);
+	}
+
+	/// <summary>
+	/// The won skater stays where it won: the result menu gives the controls back.
+	/// </summary>
+	private void Win()
+	{
+		skater.Moves.ChangeTo("win");
+		DisableInput();
 	}
 
 	public void EnableInput()
@@ -103,7 +112,7 @@ public class Player : MonoBehaviour
 			skater.Crash();
 		else if (other.GetComponent<LevelEndTrigger>())
 		{
-			skater.Moves.ChangeTo("win");
+			Win();
 			UnityHelpers.FindObjectOfType<TimerBehaviour>().StopTimer();
 		}
 		else if (other.GetComponent<SurfaceTrigger>())

@@ -66,12 +66,19 @@ public class RigidSkater : ASkater
 	{
 		isOnGround = frontWheels.GetComponent<ASkaterWheel>().IsOnGround || backWheels.GetComponent<ASkaterWheel>().IsOnGround;
 		base.FixedUpdate();
-		// The rail is a trigger, so the skater is held on it while grinding.
+		// The rail is a trigger, so the skater is held on it while grinding, and leaves it into the air
+		// where it ends.
 		if (Moves.Current is GrindMove && WillGrind)
 		{
 			Velocity = new Vector3(Velocity.x, 0, 0);
 			rigidbody.AddForce(-Physics.gravity, ForceMode.Acceleration);
 		}
+		else if (Moves.Current is GrindMove)
+			Moves.ChangeTo("air");
+		// The board slows by its friction on the ground while the skater does not accelerate, down to rest.
+		float friction = boardFriction * Time.fixedDeltaTime;
+		if (IsOnGround && !Accelerates)
+			Velocity -= new Vector3(Mathf.Clamp(Velocity.x, -friction, friction), 0, 0);
 		overRail = false;
 	}
 }

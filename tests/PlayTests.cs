@@ -55,16 +55,17 @@ public class PlayTests : GameTest {
 		Assert.Equal(1f, X, 2);
 		Assert.False(Skater.controllable);
 		Go();
-		Until(() => Skater.Speed > 5);
+		Until(() => Skater.Speed > 5 && Move == "rolling");
 		Assert.Equal(new[] { "land", "acceleration", "rolling" }, moves.Take(3));
-		game.Release("Accelerate");
-		Until(() => Move == "rolling");
 		Assert.InRange(Find<FollowerCam>().transform.position.x - X, 0f, 10f);
 		JumpAt(Of<ObstacleTrigger>().min.x - 3.5f);
 		Until(() => Move == "air");
+		game.Release("Accelerate");
 		game.Press("Jump");
 		Until(() => Move == "rolling");
 		Assert.Equal(new[] { "jump", "air", "land", "rolling" }, moves.Skip(moves.Count - 4));
+		Until(() => Move == "idle"); // the board's friction brings it to rest
+		Assert.Equal(0f, Skater.Velocity.x);
 		Assert.NotEqual("00:00", Clock);
 		Assert.Equal(Score.ToString(), HudScore);
 		Click("gamePauseButton");
@@ -142,16 +143,18 @@ public class PlayTests : GameTest {
 	}
 
 	[Fact]
-	public void ARailGrindsUntilTheGroundCrashesTheSkaterAndTheGrindCounterScores() {
+	public void ARailGrindsToItsEndAndTheLandingAddsTheGrindCounterAndTheTrick() {
 		Custom("rail", "Flat Flat Rail Flat Flat");
 		game.Hold("Accelerate");
 		JumpAt(Of<Grind>().min.x - 4);
 		Until(() => Move == "grind");
 		int before = Score;
-		Until(() => Move == "crash");
-		Assert.True(Skater.IsOnGround);
-		Assert.Equal(new[] { "jump", "air", "grind", "crash" }, moves.SkipWhile(m => m != "jump"));
-		Assert.Equal(before + int.Parse(Find<TextMeshScript>().GetComponent<TextMesh>().text), Score);
+		Until(() => Move != "grind");
+		Assert.Equal("air", Move);
+		Assert.InRange(X, Of<Grind>().max.x, Of<Grind>().max.x + 1);
+		Until(() => Move == "rolling");
+		Assert.Equal(new[] { "jump", "air", "grind", "air", "land", "acceleration", "rolling" }, moves.SkipWhile(m => m != "jump"));
+		Assert.Equal(before + int.Parse(Find<TextMeshScript>().GetComponent<TextMesh>().text) + int.Parse(Find<PlayerAttachedScore>().GetComponent<TextMesh>().text), Score);
 		Assert.Empty(game.Errors);
 	}
 
@@ -236,8 +239,8 @@ public class PlayTests : GameTest {
 		game.Hold("Accelerate");
 		Until(() => Skater.maxSpeed == 16);
 		float start = Time.time;
-		game.Release("Accelerate");
 		Until(() => X > 9);
+		game.Release("Accelerate");
 		Assert.NotNull(game.Find("Speed Limit"));
 		Assert.Null(game.Find("New board!"));
 		Assert.Equal(2, Sounds.Count(n => n == "ITEM_NEW_BOARD"));

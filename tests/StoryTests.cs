@@ -16,7 +16,7 @@ public class StoryTests : GameTest {
 	}
 
 	// Holds accelerate from the intro on, presses jump while the skater rolls up to 3 units before an obstacle's
-	// x, lets go once the level is won and waits for the result's buttons.
+	// x, waits for the result's buttons, where the won skater stays though accelerate is held, and lets go.
 	void Ride(params float[] obstacles) {
 		WaitFor("gamePauseButton");
 		game.Hold("Accelerate");
@@ -26,8 +26,11 @@ public class StoryTests : GameTest {
 			if (skater.IsOnGround && obstacles.Any(o => x >= o - 3 && x < o)) game.Press("Jump");
 			game.Frames(1);
 		}
-		game.Release("Accelerate");
 		WaitFor("okButton", 40);
+		float won = skater.transform.position.x;
+		game.Seconds(1);
+		Assert.Equal(won, skater.transform.position.x);
+		game.Release("Accelerate");
 	}
 
 	[Fact]
