@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public class AnimationClip : Object {
@@ -39,7 +37,6 @@ namespace UnityEngine {
 
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 
@@ -51,12 +48,11 @@ namespace UnityEngine {
 		}
 
 		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
-		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-		public bool Play(string name, PlayMode mode) {
+		public bool Play(string name) {
 			AnimationState s = this[name];
 			if (s == null) return false;
 			foreach (AnimationState o in states)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) Halt(o);
+				if (o != s && o.layer == s.layer) Halt(o);
 			s.enabled = true;
 			s.queued = false;
 			s.time = 0f;
@@ -64,20 +60,15 @@ namespace UnityEngine {
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
-		public AnimationState CrossFadeQueued(string name) { return CrossFadeQueued(name, 0.3f, QueueMode.CompleteOthers); }
-		public AnimationState CrossFadeQueued(string name, float fadeLength) { return CrossFadeQueued(name, fadeLength, QueueMode.CompleteOthers); }
-		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode) {
+		public AnimationState CrossFadeQueued(string name) {
 			AnimationState s = this[name];
 			if (s == null) return null;
-			if (mode == QueueMode.PlayNow || !states.Any(o => o != s && o.enabled && o.layer == s.layer)) Play(name);
+			if (!states.Any(o => o != s && o.enabled && o.layer == s.layer)) Play(name);
 			else s.queued = true;
 			return s;
 		}
 
 		public void Stop() { foreach (AnimationState s in states) { Halt(s); s.queued = false; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { Halt(s); s.queued = false; } }
 		static void Halt(AnimationState s) { s.enabled = false; s.time = 0f; s.weight = 0f; }
 
 		internal void Advance(float dt) {

@@ -53,13 +53,8 @@ namespace UnityEngine {
 		public static void SetResolution(int width, int height, bool full) { w = width; h = height; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch {
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
-		public TouchPhase phase;
+		public Vector2 deltaPosition;
 	}
 
 	public static class Input {
@@ -78,7 +73,6 @@ namespace UnityEngine {
 		public static bool GetButtonDown(string name) { return held.Contains(name) && !wasHeld.Contains(name); }
 		public static bool GetButtonUp(string name) { return !held.Contains(name) && wasHeld.Contains(name); }
 		public static int touchCount { get { return touchList.Count; } }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
 
 		// What the host set for this frame is seen until the frame ends.
@@ -113,7 +107,7 @@ namespace UnityEngine {
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string fallback) { string v; return Values.TryGetValue(key, out v) ? v : fallback; }
-		public static void SetString(string key, string value) { Values[key] = value; Save(); }
+		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void Save() {
 			if (Host.PrefsFile == null) return;
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(Host.PrefsFile)));
@@ -126,7 +120,6 @@ namespace UnityEngine {
 		public static void LogWarning(object message) { Host.Log?.Invoke(LogType.Warning, "" + message); }
 		public static void LogError(object message) { Host.Log?.Invoke(LogType.Error, "" + message); }
 		public static void LogException(Exception e) { Host.Log?.Invoke(LogType.Exception, e.ToString()); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void Break() { }
 	}
@@ -165,7 +158,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static Object[] LoadAll(string path, Type type) {
 			var list = new List<Object>();
 			string prefix = path.TrimEnd('/') + "/";

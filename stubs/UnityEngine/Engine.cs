@@ -64,7 +64,6 @@ namespace UnityEngine {
 				r = m.Invoke(b, m.GetParameters().Length == 1 ? new[] { arg } : null);
 			} catch (TargetInvocationException e) {
 				Debug.LogException(e.InnerException);
-				if (Host.RethrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 				return true;
 			}
 			if (r is IEnumerator) b.StartCoroutine((IEnumerator)r);
@@ -229,8 +228,7 @@ namespace UnityEngine {
 
 		// --- coroutines ---
 		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine) {
-			var c = new Coroutine { owner = b };
-			c.stack.Push(routine);
+			var c = new Coroutine { owner = b, routine = routine };
 			b.routines.Add(c);
 			coroutines.Add(c);
 			Advance(c);
@@ -238,29 +236,18 @@ namespace UnityEngine {
 		}
 
 		static void Advance(Coroutine c) {
-			while (!c.done) {
-				if (c.owner.destroyed) { c.done = true; break; }
-				IEnumerator top = c.stack.Peek();
-				bool more;
+			if (c.owner.destroyed) c.done = true;
+			else
 				try {
-					more = top.MoveNext();
+					if (c.routine.MoveNext()) {
+						c.waitFor = c.routine.Current;
+						if (c.waitFor is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)c.waitFor).seconds;
+					} else
+						c.done = true;
 				} catch (Exception e) {
 					Debug.LogException(e);
 					c.done = true;
-					if (Host.RethrowExceptions) throw;
-					break;
 				}
-				if (!more) {
-					c.stack.Pop();
-					if (c.stack.Count == 0) c.done = true;
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-				c.waitFor = y;
-				if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-				break;
-			}
 			if (c.done) c.owner.routines.Remove(c);
 		}
 
@@ -281,7 +268,6 @@ namespace UnityEngine {
 				Time.fixedTime += Time.fixedDeltaTime;
 				foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Message(b, "FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
-				RunCoroutines(c => c.waitFor is WaitForFixedUpdate);
 				Time.inFixedStep = false;
 			}
 			StartAll();

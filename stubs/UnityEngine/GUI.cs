@@ -29,10 +29,7 @@ namespace UnityEngine {
 	public class GUIContent {
 		public string text = "";
 		public Texture image;
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
 	}
 
 	public class GUISkin : Object {
@@ -140,18 +137,18 @@ namespace UnityEngine {
 		static Rect ToScreen(Rect r, out bool visible) {
 			Vector2 offset = groups.Count > 0 ? groups.Peek().offset : Vector2.zero;
 			Rect local = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
-			if (groups.Count > 0) {
-				Rect c = groups.Peek().clip;
-				float x0 = Math.Max(local.xMin, c.xMin), y0 = Math.Max(local.yMin, c.yMin);
-				float x1 = Math.Min(local.xMax, c.xMax), y1 = Math.Min(local.yMax, c.yMax);
-				local = new Rect(x0, y0, Math.Max(0, x1 - x0), Math.Max(0, y1 - y0));
-			}
+			if (groups.Count > 0) local = Intersect(local, groups.Peek().clip);
 			visible = local.width > 0 && local.height > 0;
 			Vector3 a = matrix.MultiplyPoint(new Vector3(local.xMin, local.yMin, 0)), b = matrix.MultiplyPoint(new Vector3(local.xMax, local.yMin, 0));
 			Vector3 c2 = matrix.MultiplyPoint(new Vector3(local.xMin, local.yMax, 0)), d = matrix.MultiplyPoint(new Vector3(local.xMax, local.yMax, 0));
 			float minX = Math.Min(Math.Min(a.x, b.x), Math.Min(c2.x, d.x)), maxX = Math.Max(Math.Max(a.x, b.x), Math.Max(c2.x, d.x));
 			float minY = Math.Min(Math.Min(a.y, b.y), Math.Min(c2.y, d.y)), maxY = Math.Max(Math.Max(a.y, b.y), Math.Max(c2.y, d.y));
 			return new Rect(minX, minY, maxX - minX, maxY - minY);
+		}
+
+		static Rect Intersect(Rect a, Rect c) {
+			float x0 = Math.Max(a.xMin, c.xMin), y0 = Math.Max(a.yMin, c.yMin);
+			return new Rect(x0, y0, Math.Max(0, Math.Min(a.xMax, c.xMax) - x0), Math.Max(0, Math.Min(a.yMax, c.yMax) - y0));
 		}
 
 		// Records the control on the repaint pass; says whether the mouse is over it.
@@ -169,17 +166,12 @@ namespace UnityEngine {
 
 		public static void Label(Rect r, string text) { Label(r, text, skin.label); }
 		public static void Label(Rect r, string text, GUIStyle style) { Control("Label", r, text, style, out _); }
-		public static void Label(Rect r, Texture image) { Label(r, image, skin.label); }
 		public static void Label(Rect r, Texture image, GUIStyle style) { Label(r, new GUIContent(image), style); }
 		public static void Label(Rect r, GUIContent content, GUIStyle style) { Label(r, Text(content), style); }
-		public static void Box(Rect r, string text) { Box(r, text, skin.box); }
 		public static void Box(Rect r, string text, GUIStyle style) { Control("Box", r, text, style, out _); }
-		public static void Box(Rect r, Texture image) { Box(r, image, skin.box); }
 		public static void Box(Rect r, Texture image, GUIStyle style) { Box(r, Text(new GUIContent(image)), style); }
 
 		public static bool Button(Rect r, string text) { return Button(r, text, skin.button); }
-		public static bool Button(Rect r, Texture image) { return Button(r, Text(new GUIContent(image)), skin.button); }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, Text(new GUIContent(image)), style); }
 		public static bool Button(Rect r, string text, GUIStyle style) {
 			int id;
 			bool over = Control("Button", r, text, style, out id);
@@ -189,7 +181,6 @@ namespace UnityEngine {
 			return false;
 		}
 
-		public static bool RepeatButton(Rect r, string text) { return RepeatButton(r, text, skin.button); }
 		public static bool RepeatButton(Rect r, Texture image, GUIStyle style) { return RepeatButton(r, Text(new GUIContent(image)), style); }
 		public static bool RepeatButton(Rect r, string text, GUIStyle style) {
 			int id;
@@ -200,15 +191,12 @@ namespace UnityEngine {
 			return GUIUtility.hotControl == id && over;
 		}
 
-		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, text, skin.toggle); }
 		public static bool Toggle(Rect r, bool value, Texture image, GUIStyle style) { return Toggle(r, value, Text(new GUIContent(image)), style); }
 		public static bool Toggle(Rect r, bool value, string text, GUIStyle style) {
 			return Button(r, (value ? "[x] " : "[ ] ") + text, style) ? !value : value;
 		}
 
-		public static string TextField(Rect r, string text) { return TextField(r, text, -1, skin.textField); }
 		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
-		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, skin.textField); }
 		public static string TextField(Rect r, string text, int maxLength, GUIStyle style) {
 			int id;
 			text = text ?? "";
@@ -223,9 +211,7 @@ namespace UnityEngine {
 			return text;
 		}
 
-		public static float HorizontalSlider(Rect r, float value, float left, float right) { return HorizontalSlider(r, value, left, right, skin.horizontalSlider, skin.horizontalSliderThumb); }
 		public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) { return Slider(r, value, left, right, slider, true); }
-		public static float VerticalSlider(Rect r, float value, float top, float bottom) { return VerticalSlider(r, value, top, bottom, skin.verticalSlider, skin.verticalSliderThumb); }
 		public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb) { return Slider(r, value, top, bottom, slider, false); }
 		static float Slider(Rect r, float value, float start, float end, GUIStyle style, bool horizontal) {
 			int id;
@@ -250,11 +236,7 @@ namespace UnityEngine {
 		static void Push(Rect r, Vector2 scroll) {
 			Vector2 offset = groups.Count > 0 ? groups.Peek().offset : Vector2.zero;
 			Rect clip = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
-			if (groups.Count > 0) {
-				Rect c = groups.Peek().clip;
-				float x0 = Math.Max(clip.xMin, c.xMin), y0 = Math.Max(clip.yMin, c.yMin);
-				clip = new Rect(x0, y0, Math.Max(0, Math.Min(clip.xMax, c.xMax) - x0), Math.Max(0, Math.Min(clip.yMax, c.yMax) - y0));
-			}
+			if (groups.Count > 0) clip = Intersect(clip, groups.Peek().clip);
 			groups.Push(new Group { offset = new Vector2(r.x + offset.x - scroll.x, r.y + offset.y - scroll.y), clip = clip });
 		}
 		public static void EndGroup() { if (groups.Count > 0) groups.Pop(); }

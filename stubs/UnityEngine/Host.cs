@@ -1,5 +1,5 @@
 // The engine stand-in's face to its host (the example program and the tests): stepping frames, building
-// scenes and assets, input, screen size, the drawn screen and the log.
+// scenes and assets, input, the drawn screen and the log.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public static float FrameTime = 0.02f;
 		public static Action<string> BuildScene;
 		public static Action<LogType, string> Log;
-		public static bool RethrowExceptions;
 		public static bool QuitRequested;
 		public static bool IsEditor;
 		public static SystemLanguage SystemLanguage = SystemLanguage.English;
@@ -45,12 +44,10 @@ namespace UnityEngine {
 		}
 		public static void RegisterAsset(string path, Object asset) { Resources.Register(path, asset); }
 
-		public static void SetScreen(int width, int height) { Screen.w = width; Screen.h = height; }
 		public static void SetMouse(Vector2 screenPosition) { Input.mouse = screenPosition; }
 		public static void SetMouseButton(int button, bool held) { Input.mouseHeld[button] = held; }
 		public static void SetButton(string name, bool held) { if (held) Input.held.Add(name); else Input.held.Remove(name); }
 		public static void Type(string text) { Input.typed += text; }
-		public static void SetTouches(params Touch[] touches) { Input.touchList = new List<Touch>(touches); }
 
 		public static IList<GUI.Drawn> Drawn { get { return GUI.drawn; } }
 		public static IEnumerable<GameObject> Objects { get { return Engine.objects.ToArray(); } }

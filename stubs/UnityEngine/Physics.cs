@@ -6,47 +6,33 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { VelocityChange = 2, Acceleration = 5 }
 
 	public struct RaycastHit {
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public class Collision {
 		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public Vector3 velocity;
+		public bool freezeRotation;
 		public Vector3 centerOfMass;
 		internal Vector3 force, impulse;
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
 		public void AddForce(Vector3 f, ForceMode mode) {
-			switch (mode) {
-			case ForceMode.Force: force += f / mass; break;
-			case ForceMode.Acceleration: force += f; break;
-			case ForceMode.Impulse: impulse += f / mass; break;
-			default: impulse += f; break;
-			}
+			if (mode == ForceMode.Acceleration) force += f;
+			else impulse += f;
 		}
 
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			var r = (Rigidbody)copy;
-			r.mass = mass; r.drag = drag; r.angularDrag = angularDrag; r.useGravity = useGravity;
-			r.isKinematic = isKinematic; r.freezeRotation = freezeRotation; r.centerOfMass = centerOfMass;
+			r.freezeRotation = freezeRotation; r.centerOfMass = centerOfMass;
 		}
 	}
 
@@ -125,17 +111,8 @@ namespace UnityEngine {
 			}
 			set { mesh = value; meshSet = true; }
 		}
-		public bool convex;
 
-		public override Bounds bounds {
-			get {
-				Mesh m = sharedMesh;
-				if (m == null || m.vertices.Length == 0) return new Bounds(transform.position, Vector3.zero);
-				var b = new Bounds(transform.TransformPoint(m.vertices[0]), Vector3.zero);
-				foreach (Vector3 v in m.vertices) b.Encapsulate(transform.TransformPoint(v));
-				return b;
-			}
-		}
+		public override Bounds bounds { get { return Mesh.WorldBounds(sharedMesh, transform); } }
 
 		// A ray hits a triangle where it enters the mesh: the face whose outward side it comes from.
 		public override bool Raycast(Ray ray, out RaycastHit hit, float distance) {
@@ -184,7 +161,7 @@ namespace UnityEngine {
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			base.CopyTo(copy, remap);
 			var c = (MeshCollider)copy;
-			c.mesh = mesh; c.meshSet = meshSet; c.convex = convex;
+			c.mesh = mesh; c.meshSet = meshSet;
 		}
 	}
 
@@ -229,18 +206,13 @@ namespace UnityEngine {
 			foreach (Rigidbody body in Engine.FindAll(typeof(Rigidbody)).Cast<Rigidbody>().ToList()) {
 				if (body.destroyed) continue;
 				var own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && c.attachedRigidbody == body).ToList();
-				if (!body.isKinematic) {
-					Vector3 before = body.transform.position;
-					if (body.useGravity) body.velocity += gravity * dt;
-					body.velocity += body.force * dt + body.impulse;
-					body.velocity *= 1f / (1f + body.drag * dt);
-					body.force = body.impulse = Vector3.zero;
-					body.transform.position = before + body.velocity * dt;
-					if (!body.freezeRotation && body.angularVelocity != Vector3.zero)
-						body.transform.rotation = Quaternion.Euler(body.angularVelocity * Mathf.Rad2Deg * dt) * body.transform.rotation;
-					Block(body, own, all, before);
-					Rest(body, own, all, before);
-				}
+				Vector3 before = body.transform.position;
+				body.velocity += gravity * dt;
+				body.velocity += body.force * dt + body.impulse;
+				body.force = body.impulse = Vector3.zero;
+				body.transform.position = before + body.velocity * dt;
+				Block(body, own, all, before);
+				Rest(body, own, all, before);
 				foreach (Collider mine in own)
 					foreach (Collider other in all)
 						if (other.attachedRigidbody != body && mine.bounds.Intersects(other.bounds))
@@ -311,9 +283,9 @@ namespace UnityEngine {
 				if (mine.attachedRigidbody.gameObject != mine.gameObject) Send(mine.attachedRigidbody.gameObject, "OnTrigger" + phase, other);
 			} else {
 				Rigidbody body = mine.attachedRigidbody;
-				Send(other.gameObject, "OnCollision" + phase, new Collision { collider = mine, relativeVelocity = body.velocity });
-				Send(mine.gameObject, "OnCollision" + phase, new Collision { collider = other, relativeVelocity = body.velocity });
-				if (body.gameObject != mine.gameObject) Send(body.gameObject, "OnCollision" + phase, new Collision { collider = other, relativeVelocity = body.velocity });
+				Send(other.gameObject, "OnCollision" + phase, new Collision { collider = mine });
+				Send(mine.gameObject, "OnCollision" + phase, new Collision { collider = other });
+				if (body.gameObject != mine.gameObject) Send(body.gameObject, "OnCollision" + phase, new Collision { collider = other });
 			}
 		}
 

@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public int width = 1, height = 1;
 	}
 	public class Texture2D : Texture {
-		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
@@ -24,13 +23,12 @@ namespace UnityEngine {
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
 		public int[] triangles = new int[0];
-		public Bounds bounds {
-			get {
-				if (vertices.Length == 0) return new Bounds();
-				var b = new Bounds(vertices[0], Vector3.zero);
-				foreach (Vector3 v in vertices) b.Encapsulate(v);
-				return b;
-			}
+		// The bounds of the mesh's vertices placed by the transform; a point at the transform where there are none.
+		internal static Bounds WorldBounds(Mesh m, Transform t) {
+			if (m == null || m.vertices.Length == 0) return new Bounds(t.position, Vector3.zero);
+			var b = new Bounds(t.TransformPoint(m.vertices[0]), Vector3.zero);
+			foreach (Vector3 v in m.vertices) b.Encapsulate(t.TransformPoint(v));
+			return b;
 		}
 	}
 
@@ -44,10 +42,6 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
 		bool own;
-		public Material sharedMaterial {
-			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
-			set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; }
-		}
 		// As the engine does, the first use of material(s) gives this renderer copies of its own.
 		public Material[] materials {
 			get {
@@ -63,11 +57,7 @@ namespace UnityEngine {
 		public Bounds bounds {
 			get {
 				MeshFilter f = GetComponent<MeshFilter>();
-				Mesh m = f == null ? null : f.sharedMesh;
-				if (m == null || m.vertices.Length == 0) return new Bounds(transform.position, Vector3.zero);
-				var b = new Bounds(transform.TransformPoint(m.vertices[0]), Vector3.zero);
-				foreach (Vector3 v in m.vertices) b.Encapsulate(transform.TransformPoint(v));
-				return b;
+				return Mesh.WorldBounds(f == null ? null : f.sharedMesh, transform);
 			}
 		}
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
@@ -121,11 +111,7 @@ namespace UnityEngine {
 		internal override void CopyTo(Component copy, Func<object, object> remap) { ((ParticleEmitter)copy).emit = emit; }
 	}
 
-	public class AudioClip : Object {
-		public float length = 1f;
-		public AudioClip() { }
-		public AudioClip(string name) { this.name = name; }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
@@ -137,7 +123,6 @@ namespace UnityEngine {
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = clip != null; if (clip != null) played.Add(new KeyValuePair<AudioClip, float>(clip, volume)); }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) played.Add(new KeyValuePair<AudioClip, float>(c, volume * volumeScale)); }
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			base.CopyTo(copy, remap);

@@ -59,8 +59,7 @@ public class iTween : MonoBehaviour {
 		// The plug-in's default ease curve, easeOutExpo; the last frame lands exactly on the end value.
 		Vector3 v = p < 1f ? from + (to - from) * (1f - Mathf.Pow(2f, -10f * p)) : to;
 		if (type == "value") {
-			GameObject receiver = args.Contains("onupdatetarget") ? (GameObject)args["onupdatetarget"] : gameObject;
-			receiver.SendMessage((string)args["onupdate"], v.x, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage((string)args["onupdate"], v.x, SendMessageOptions.DontRequireReceiver);
 		} else if (type == "scale")
 			transform.localScale = v;
 		else if (local)
