@@ -117,7 +117,7 @@ static class Scenes {
 		Clips(model, "LeanForward", "LeanBackward");
 		GameObject jetPack = Child(player, "JetPack", new Vector3(-0.4f, 1f, 0));
 		jetPack.active = false;
-		player.AddComponent<Rigidbody>().freezeRotation = true;
+		player.AddComponent<Rigidbody>();
 		BoxCollider body = player.AddComponent<BoxCollider>();
 		body.center = new Vector3(0, 0.75f, 0);
 		body.size = new Vector3(0.8f, 1.5f, 0.5f);

@@ -20,7 +20,6 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public bool freezeRotation;
 		public Vector3 centerOfMass;
 		internal Vector3 force, impulse;
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
@@ -32,7 +31,7 @@ namespace UnityEngine {
 
 		internal override void CopyTo(Component copy, Func<object, object> remap) {
 			var r = (Rigidbody)copy;
-			r.freezeRotation = freezeRotation; r.centerOfMass = centerOfMass;
+			r.centerOfMass = centerOfMass;
 		}
 	}
 
