@@ -387,7 +387,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 		{
 			// The cubed speed gives fine control near the strip's edge and fast scrolling farther
 			// out; left zones give negative values.
-			prefab_scroll = -(1 - nm.x / (prefab_scroll_l_rect.xMax - prefab_scroll_l_rect.xMin));
+			prefab_scroll = -(1 - nm.x / prefab_scroll_l_rect.xMax);
 		}
 		else if (prefab_scroll_r_rect.Contains(nm))
 		{
@@ -395,7 +395,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 		}
 		else if (level_scroll_l_rect.Contains(nm))
 		{
-			level_scroll = -(1 - nm.x / (level_scroll_l_rect.xMax - level_scroll_l_rect.xMin));
+			level_scroll = -(1 - nm.x / level_scroll_l_rect.xMax);
 		}
 		else if (level_scroll_r_rect.Contains(nm))
 		{

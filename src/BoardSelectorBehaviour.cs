@@ -69,7 +69,7 @@ public class BoardSelectorBehaviour : MonoBehaviour {
 		if(snap) {
 			transform.localPosition = parentLocalPos;
 		} else {
-        	iTween.MoveTo(gameObject, parentLocalPos, moveTime); 
+        	iTween.MoveTo(gameObject, iTween.Hash("islocal", true, "time", moveTime, "position", parentLocalPos)); 
 		}
 	}
 	

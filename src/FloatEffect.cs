@@ -35,13 +35,15 @@ public class FloatEffect : AItemEffect
         UnityHelpers.FindObjectOfType<Player>().jet_pack.SetActiveRecursively(false);
     }
 
-    /// <summary>
-    /// Sleep does not give control back or hide the jet pack, unlike OnFinished.
-    /// </summary>
     public override void Sleep()
     {
         time = 0;
+        if (skater != null)
+        {
+            skater.controllable = true;
+        }
         base.Sleep();
+        UnityHelpers.FindObjectOfType<Player>().jet_pack.SetActiveRecursively(false);
     }
 
     public override void Update()

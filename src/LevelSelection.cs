@@ -133,10 +133,14 @@ public class LevelSelection : APresenter
         int chapter_number = Singleton<GlobalSettings>.Instance.GetMajorLevelNumber(Singleton<GlobalSettings>.Instance.campaign_levelprogress);
         Debug.Log("Lvl id = " + chapter_number + "||" + level_up_to);
         // Chapters before the one in progress have every level unlocked; the current chapter is
-        // unlocked up to level_up_to.
+        // unlocked up to level_up_to, later chapters not at all.
         if (currentChapter.major < chapter_number)
         {
             level_up_to = menu.levels.elements.Count - 1;
+        }
+        else if (currentChapter.major > chapter_number)
+        {
+            level_up_to = -1;
         }
         // The bound is inclusive, so progress 0 still unlocks the first level.
         for (int i = 0; i <= level_up_to; i++)

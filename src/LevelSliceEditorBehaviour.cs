@@ -17,7 +17,7 @@ public class LevelSliceEditorBehaviour : BaseEditorBehaviour {
         }
         set {
             if(value) selected_level_object = value.gameObject;
-            else {value = null; }
+            else {selected_level_object = null; }
         }
     }
 

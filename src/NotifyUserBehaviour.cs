@@ -37,8 +37,8 @@ public class NotifyUserBehaviour : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Fades from 1 to 0 over about 3 seconds of scaled time. A time scale of 0 divides by
-		// zero.
+		// Fades from 1 to 0 over about 3 real seconds, and holds while time stands still.
+		if (Time.timeScale == 0) return;
 		alpha -= (Time.deltaTime/(Time.timeScale * 3));
 		alpha2 -= (Time.deltaTime/(Time.timeScale * 3));
 	}

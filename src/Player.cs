@@ -35,7 +35,6 @@ public class Player : MonoBehaviour
 		transform.position = lastRespawnPoint;
 		skater.Velocity = Vector3.zero;
 		skater.Reset();
-		// FloatEffect.Sleep leaves the control and the jet pack to the player.
 		EnableInput();
 		jet_pack.SetActiveRecursively(false);
 		GetComponent<ItemBehaviourCollector>().RemoveItems(false);

@@ -62,6 +62,12 @@ public class SnippetBehaviour : SliceBehaviour
 
             SliceBehaviour slice_behaviour = slice_copy.GetComponent<SliceBehaviour>();
             Shuffle_.Assert(slice_behaviour != null, "slice does not have no slice behaviour" + slice_model.mesh);
+            // init fixes objects in the scene before the mirror swaps its anchors
+            if (!Application.isPlaying)
+            {
+                slice_behaviour.Init();
+            }
+
             slice_behaviour.mirrored = slice_model.mirrored;
             // A non-null override replaces every slice's own theme.
             if (override_theme == null)
@@ -73,12 +79,6 @@ public class SnippetBehaviour : SliceBehaviour
                 slice_behaviour.theme = override_theme;
             }
             
-            // init fixes objects in the scene
-            if (!Application.isPlaying)
-            {
-                slice_behaviour.Init();
-            }
-
             slices.Add(slice_behaviour);
             slice_copy.transform.parent = slice_group.transform;
 
@@ -113,8 +113,11 @@ public class SnippetBehaviour : SliceBehaviour
         Reposition();
 
         // necessary to make the slice snippet a slice itself
-        Anchor_l = slices[0].Anchor_l;
-        Anchor_r = slices[slices.Count - 1].Anchor_r;
+        if (slices.Count > 0)
+        {
+            Anchor_l = slices[0].Anchor_l;
+            Anchor_r = slices[slices.Count - 1].Anchor_r;
+        }
 
         return model.city;
     }

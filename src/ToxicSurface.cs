@@ -7,8 +7,8 @@ public class ToxicSurface : SurfaceTrigger {
 	
 	public override void OnSkaterEnter(ASkater skater) {
 		skater.controllable = false;
-		// Each entry starts its own coroutine, so an earlier timer can restore control before a
-		// later one ends.
+		// A new entry restarts the timer, so the paralysis lasts from the latest entry.
+		StopAllCoroutines();
 		StartCoroutine(StopParalyze(skater));
 	}
 	

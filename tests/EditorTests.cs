@@ -224,6 +224,9 @@ public class EditorTests : GameTest {
 	public void PlayRunsTheLevelWithTheHudAndStopBringsTheEditorBack() {
 		NewLevel();
 		Pick("Spot");
+		Click("itemsTab");
+		Pick("Float");
+		Press(At(11, 1));
 		Assert.Null(game.Find("gamePauseButton"));
 		Click("playTab");
 		WaitFor("stopTab");
@@ -235,9 +238,16 @@ public class EditorTests : GameTest {
 		game.Seconds(1.5f);
 		Assert.True(player.position.x > 11, player.position.ToString());
 		game.Release("Accelerate");
+		GameObject jetPack = ((Player)Object.FindObjectOfType(typeof(Player))).jet_pack;
+		Assert.True(jetPack.active);
 		Click("stopTab");
 		WaitFor("slicesTab");
 		Assert.Null(game.Find("gamePauseButton"));
+		Click("playTab"); // stopped while floating, the next play has no jet pack
+		WaitFor("stopTab");
+		Assert.False(jetPack.active);
+		Click("stopTab");
+		WaitFor("slicesTab");
 		Click("rewind_playTab");
 		WaitFor("stopTab");
 		Assert.Equal(1, player.position.x);

@@ -82,6 +82,7 @@ public class FrameworkTests : GameTest {
 	public class Views : APresenter {
 		public Obdalio.GUI.Toggle sound;
 		public Obdalio.GUI.Slider volume;
+		public Obdalio.GUI.Container group;
 	}
 
 	[Fact]
@@ -89,6 +90,7 @@ public class FrameworkTests : GameTest {
 		StartAtTitle();
 		Views views = null;
 		Host.Build(() => views = new GameObject("Views").AddComponent<Views>());
+		views.group = new Obdalio.GUI.Container(); // made in code, with no style
 		views.sound.Text = "sound";
 		views.sound.dimension = new Rect(0.3f, 0.1f, 0.4f, 0.1f);
 		views.volume.dimension = new Rect(0.3f, 0.5f, 0.4f, 0.1f);
@@ -110,6 +112,13 @@ public class FrameworkTests : GameTest {
 		views.sound.texture = new Texture2D(4, 2);
 		var copy = (Obdalio.GUI.Toggle)views.sound.Clone();
 		Assert.Equal((views.sound.dimension, true, Color.black, 4), (copy.dimension, copy.disabled, copy.color, copy.texture?.width ?? 0));
+		// A clone of a grid built once builds its own cells.
+		var grid = new Obdalio.GUI.Grid { cols = 2, rows = 1, Prototype = new Obdalio.GUI.Label() };
+		grid.Init();
+		var cells = (Obdalio.GUI.Grid)grid.Clone();
+		cells.Init();
+		Assert.Equal(2, cells.elements.Count);
+		Assert.DoesNotContain(grid.elements[0], cells.elements);
 		Assert.Empty(game.Errors);
 	}
 }

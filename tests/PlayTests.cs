@@ -196,6 +196,10 @@ public class PlayTests : GameTest {
 		game.Frames(1);
 		Assert.NotNull(game.Find("Score Multiplier"));
 		Assert.Equal(2, Find<ScoreCounter>().Multiplier);
+		Click("gamePauseButton"); // the message holds while time stands still and fades on after
+		Click("unpauseButton");
+		game.Frames(1);
+		Assert.NotNull(game.Find("Score Multiplier"));
 		Until(() => Move == "crash"); // the wall
 		Until(() => X < 2);
 		Assert.Equal("Rain+ Multiplier-", string.Join(" ", Find<LevelBehaviour>().items.Where(i => !i.name.Contains("_") && !i.name.Contains("Spawn")).Select(i => i.name.Replace("(Clone)", "") + (i.gameObject.active ? "+" : "-"))));

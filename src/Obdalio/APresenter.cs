@@ -86,7 +86,8 @@ namespace Obdalio {
     }
 
     public virtual void OnDestroy() {
-      registry.Remove(id);
+      if (registry.ContainsKey(id) && registry[id] == this)
+        registry.Remove(id);
     }
   }
 }

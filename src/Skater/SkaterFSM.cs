@@ -33,7 +33,6 @@ namespace Skater
             base.Init(skater, null);
             AddStates(idleMoves.Ordered);
             AddStates(rollingMoves.Ordered);
-            AddStates(rollingMoves.Ordered);
             AddStates(accelerationMoves.Ordered);
             AddStates(jumpMoves.Ordered);
             AddStates(grindMoves.Ordered);

@@ -182,6 +182,7 @@ namespace UnityEngine {
 		internal List<Coroutine> routines = new List<Coroutine>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { foreach (Coroutine r in routines) r.done = true; routines.Clear(); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

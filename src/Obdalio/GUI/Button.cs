@@ -21,6 +21,7 @@ namespace Obdalio.GUI {
     public Button() {}
     public Button(Button e):base(e) {
       Text = text = e.text;
+      key = e.key;
       style = e.style;
       disabledStyle = e.disabledStyle;
     }

@@ -13,7 +13,7 @@ namespace Obdalio.GUI {
 
     [Modify, SerializeField] private string text;
     private string modText;
-    public string style;
+    public string style = "";
 
     public delegate void ElementAction(int i, ref Element g);
     public ElementAction initElementAction;

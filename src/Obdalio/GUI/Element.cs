@@ -55,7 +55,7 @@ namespace Obdalio.GUI {
       if (scale != Vector2.one)
         UnityEngine.GUIUtility.ScaleAroundPivot(scale, Util.ScreenUtil.Transform(ref pivot));
       if (rotation != 0f)
-        UnityEngine.GUIUtility.RotateAroundPivot(rotation, Util.ScreenUtil.center);
+        UnityEngine.GUIUtility.RotateAroundPivot(rotation, Util.ScreenUtil.Transform(ref pivot));
     }
 
     public override void PostDraw() {

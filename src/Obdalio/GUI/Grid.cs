@@ -23,6 +23,8 @@ namespace Obdalio.GUI {
 
     public Grid() {}
     public Grid(Grid g):base(g) {
+      // Init builds the cells anew, so the source's cells are not kept.
+      elements.Clear();
       // A prototype is required. Each cell is an independent clone of it.
       prototype = g.prototype.Clone() as Element;
       initGridElementAction = g.initGridElementAction;

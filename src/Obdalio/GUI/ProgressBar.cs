@@ -43,6 +43,7 @@ namespace Obdalio.GUI {
       // Both boxes start as the full unit rect before the base Init runs.
       backgroundBox.dimension = new Rect(0f, 0f, 1f, 1f);
       progressBox.dimension = new Rect(0f, 0f, 1f, 1f);
+      backgroundBox.Init();
       base.Init();
     }
 
