@@ -36,7 +36,6 @@ public class Player : MonoBehaviour
 		skater.Velocity = Vector3.zero;
 		skater.Reset();
 		EnableInput();
-		jet_pack.SetActiveRecursively(false);
 		GetComponent<ItemBehaviourCollector>().RemoveItems(false);
 		foreach (ItemBehaviour item in UnityHelpers.FindObjectOfType<LevelBehaviour>().items)
 		{
